@@ -1,0 +1,8 @@
+namespace CYSAREX.Connector.Wrappers.Cronometrar.Race
+{
+    public interface ICronometrarRaceWrapper
+    {
+        string GetCurrentRaceId();
+        string GetCurrentRaceName();
+    }
+}

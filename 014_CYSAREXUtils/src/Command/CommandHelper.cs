@@ -1,0 +1,73 @@
+using System.Text;
+using CYSAREX.Utils.Multiplatform;
+
+namespace CYSAREX.Utils.Command
+{
+    public static class CommandHelper
+    {
+        private static string _shell;
+        private static string _argument;
+        private static string _commandMask;
+
+        private static void LoadConfiguration()
+        {
+            if (PlataformHelper.IsWindows())
+            {
+                _shell = "cmd";
+                _commandMask = "{{command}}";
+                _argument = "/c \"{{command}}\"";
+            }
+        }
+
+        private static string Execute(string command, out string error, int limit)
+        {
+            LoadConfiguration();
+
+            var processo = new System.Diagnostics.Process()
+            {
+                StartInfo =
+                {
+                    FileName = _shell,
+                    Arguments = _argument.Replace(_commandMask, command),
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true,
+                    RedirectStandardError = true,
+                    Verb = "runas",
+                    CreateNoWindow = true,
+                    StandardOutputEncoding = Encoding.GetEncoding(850)
+                }
+            };
+
+            processo.Start();
+
+            processo.WaitForExit(limit);
+
+            var infoRetorno = processo.StandardOutput.ReadToEnd();
+            error = processo.StandardError.ReadToEnd();
+
+            return infoRetorno;
+        }
+
+        public static void Exec(string command, int limit = 0)
+        {
+            Execute(command, out _, limit);
+        }
+
+        public static void Exec(string command, out string error, int limit = 0)
+        {
+            Execute(command, out error, 0);
+        }
+
+        public static string ExecWithOutput(string command, int limit = 0)
+        {
+            var result = Execute(command, out string _, limit);
+            return result;
+        }
+
+        public static string ExecWithOutput(string command, out string error, int limit = 0)
+        {
+            var result = Execute(command, out error, 0);
+            return result;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+/*
+ * Holds one lazily created wrapper shared by all callers. SetWrapper replaces it, and null makes
+ * the next GetWrapper build a new one.
+ */
+namespace CYSAREX.Connector.Wrappers.TsCloudClient
+{
+    public class TsCloudClientWrapperFactory
+    {
+        private static ITsCloudClientWrapper _instance;
+
+        public static ITsCloudClientWrapper GetWrapper() => _instance ?? (_instance = new TsCloudClientWrapper());
+
+        public static void SetWrapper(ITsCloudClientWrapper newWrapper)
+        {
+            _instance = newWrapper;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace CYSAREX.Connector.Providers.Connectivity
+{
+	/// <summary>
+	/// Connectivity provider
+	/// </summary>
+	class ConnectivityProvider : MemoryProvider<bool>
+	{
+	}
+}

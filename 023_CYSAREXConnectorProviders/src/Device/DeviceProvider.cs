@@ -1,0 +1,6 @@
+namespace CYSAREX.Connector.Providers.Device
+{
+    internal class DeviceProvider : MemoryProvider<System.Collections.Generic.List<DeviceEntity>>
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace CYSAREX.BaseModel.StatusType
+{
+    /// <summary>
+    /// STATUS: STRING
+    /// </summary>
+    public class StringStatusType : BaseTsModel<StringStatusType>
+    {
+        public string Value { get; set; }
+    }
+}
