@@ -1,6 +1,5 @@
-using System = global::System;
-
 namespace CYSAREX.Connector.TsCloudClient.v1 {
+    using System = global::System;
     using System.Collections.Generic;
     
     

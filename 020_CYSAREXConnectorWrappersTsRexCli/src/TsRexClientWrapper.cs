@@ -17,7 +17,7 @@ using CYSAREX.Connector.Events;
 using CYSAREX.Connector.Parameters;
 using CYSAREX.Connector.Providers.Device;
 using CYSAREX.Connector.TsRexClient.v1;
-using TS.Logger.Core.Log4netWrapper;
+using CYSAREX.Logger.Core.Log4netWrapper;
 using CYSAREX.Utils.Sequencer;
 
 // ReSharper disable once CheckNamespace

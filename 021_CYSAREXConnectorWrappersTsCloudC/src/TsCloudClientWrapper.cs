@@ -21,7 +21,7 @@ using CYSAREX.Connector.Providers.Managers.RemoteSession;
 using CYSAREX.Connector.Providers.Managers.ZenvovikConfiguration;
 using CYSAREX.Connector.TsCloudClient.v1;
 
-using TS.Logger.Core.Log4netWrapper;
+using CYSAREX.Logger.Core.Log4netWrapper;
 
 namespace CYSAREX.Connector.Wrappers.TsCloudClient
 {

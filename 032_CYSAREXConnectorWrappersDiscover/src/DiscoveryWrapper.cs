@@ -5,7 +5,7 @@
  */
 using CYSAREX.Connector.Providers.Managers.Discovery;
 using CYSAREX.DiscoveryEngine;
-using TS.Logger.Core.Log4netWrapper;
+using CYSAREX.Logger.Core.Log4netWrapper;
 
 namespace CYSAREX.Connector.Wrappers.Discovery
 {

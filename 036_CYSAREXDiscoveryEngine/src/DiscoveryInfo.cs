@@ -18,7 +18,7 @@ namespace CYSAREX.DiscoveryEngine
         /// When "dt" is absent from a message, deserialization leaves this default in place.
         /// </summary>
         [JsonProperty(PropertyName = "dt")]
-        public DeviceType Type { get; set; } = DeviceType.TsVE;
+        public DeviceType Type { get; set; } = DeviceType.TsOne;
 
         [JsonProperty(PropertyName = "n")]
         public string TsName { get; set; }

@@ -18,7 +18,7 @@ namespace CYSAREX.Connector.Wrappers.Cronometrar.ChipsTime
 
         private const string QueryValues = @",('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}','{11}','{12}','{13}','')";
 
-        public CronometrarChipsTimeWrapper() : base(maxQueueCount: 1000, receiveWaitTime: 750)
+        public CronometrarChipsTimeWrapper() : base(windowTime: 750, maxElements: 1000)
         {
         }
 

@@ -16,6 +16,7 @@ using CYSAREX.Connector.Providers.TagReadToExportQueue;
 using CYSAREX.Connector.Wrappers.Base.Exporter;
 using CYSAREX.Connector.Wrappers.Racetec.Database;
 using CYSAREX.Logger.Core.Log4netWrapper;
+using Platform;
 
 namespace CYSAREX.Connector.Wrappers.Racetec.ChipsTime
 {
@@ -68,7 +69,7 @@ namespace CYSAREX.Connector.Wrappers.Racetec.ChipsTime
         {
             // Only manual reads are rewritten, and only when a waves chip is configured; every
             // other read keeps its own chip code.
-            if (tagRead.ReadType != ReadType.Manual || string.IsNullOrWhiteSpace(RacetecConfiguration.RacetecWavesChip))
+            if (tagRead.ReadType != TagReadType.Manual || string.IsNullOrWhiteSpace(RacetecConfiguration.RacetecWavesChip))
             {
                 return tagRead.Chip;
             }

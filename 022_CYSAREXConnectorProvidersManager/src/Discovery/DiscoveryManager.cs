@@ -57,7 +57,7 @@ namespace CYSAREX.Connector.Providers.Managers.Discovery
                         TsId = id,
                         TimingPointName = discoveryInfo.TimingPoint,
                         TsName = discoveryInfo.TsName,
-                        TsType = discoveryInfo.Type,
+                        TsType = (Models.DeviceInfoTsModel.DeviceType)discoveryInfo.Type,
                         IpAddress = x,
                         LastCheck = DateTime.UtcNow,
                         Valid = valid
@@ -91,7 +91,7 @@ namespace CYSAREX.Connector.Providers.Managers.Discovery
                 {
                     di.TimingPoint = y.TimingPointName;
                     di.TsName = y.TsName;
-                    di.Type = y.TsType;
+                    di.Type = (BaseModel.DeviceInfoTsModel.DeviceType)y.TsType;
                     di.AddressList.Add(y.IpAddress);
                 });
                 if (di.AddressList.Any())

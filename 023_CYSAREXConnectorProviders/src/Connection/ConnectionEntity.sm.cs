@@ -30,11 +30,11 @@ namespace CYSAREX.Connector.Providers.Connection
         }
 
         /// <summary>
-        /// Only the TCP client and server handler types count as local, and only the API handler
+        /// Only the firmware and TsRex handler types count as local, and only the cloud handler
         /// counts as remote; any other type is neither.
         /// </summary>
-        public bool IsLocal => Handler?.ClientType == ClientHandlerType.TcpClientHandler || Handler?.ClientType == ClientHandlerType.TcpServerHandler;
-        public bool IsRemote => Handler?.ClientType == ClientHandlerType.ApiHandler;
+        public bool IsLocal => Handler?.ClientType == ClientHandlerType.TsFirmware || Handler?.ClientType == ClientHandlerType.TsRex;
+        public bool IsRemote => Handler?.ClientType == ClientHandlerType.TsCloud;
 
         public bool IsConnected => Handler?.IsConnected ?? false;
         public string Host => Handler?.Host;

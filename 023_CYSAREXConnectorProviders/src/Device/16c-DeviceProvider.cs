@@ -153,10 +153,10 @@ namespace CYSAREX.Connector.Providers.Device
                     if (this.RewindInfo.RewindEnd.HasValue)
                     {
                         // Both a start and an end must be set. A Fail cause always counts as
-                        // ended, and an Unknown cause counts only once all reads are processed,
+                        // ended, and an Ok cause counts only once all reads are processed,
                         // e.g. ContadorLecturasProcesadas 100 of ContadorLecturasTotal 100.
                         return this.RewindInfo.EndCause == DeviceEntityRewindData.RewindEndCause.Fail
-                            || (this.RewindInfo.EndCause == DeviceEntityRewindData.RewindEndCause.Unknown && this.RewindInfo.ContadorLecturasProcesadas == this.RewindInfo.ContadorLecturasTotal);
+                            || (this.RewindInfo.EndCause == DeviceEntityRewindData.RewindEndCause.Ok && this.RewindInfo.ContadorLecturasProcesadas == this.RewindInfo.ContadorLecturasTotal);
                     }
                 }
 
@@ -208,7 +208,7 @@ namespace CYSAREX.Connector.Providers.Device
         /// <summary>
         /// Device is CYSAREX
         /// </summary>
-        public bool IsTsFirmware => DeviceInfo?.Type == DeviceInfoTsModel.DeviceType.TsFirmwareWS || DeviceInfo?.Type == DeviceInfoTsModel.DeviceType.TsFirmwareSS;
+        public bool IsTsFirmware => DeviceInfo?.Type == DeviceInfoTsModel.DeviceType.TsOne || DeviceInfo?.Type == DeviceInfoTsModel.DeviceType.TsTwo;
 
         /// <summary>
         /// Device is CYSAREX PORTABLE

@@ -88,11 +88,11 @@ namespace CYSAREX.Connector.Actions.Device
                     } while (continuationToken != null);
 
                     // The end is recorded only after the loop sees a null continuation token.
-                    rewindData.Device.RewindInfo.AddRewindEnd(DateTime.UtcNow, Providers.Device.DeviceEntityRewindData.RewindEndCause.END_OF_REWIND);
+                    rewindData.Device.RewindInfo.AddRewindEnd(DateTime.UtcNow, Providers.Device.DeviceEntityRewindData.RewindEndCause.Ok);
                 }
                 catch (Exception)
                 {
-                    rewindData.Device.RewindInfo.AddRewindEnd(DateTime.UtcNow, Providers.Device.DeviceEntityRewindData.RewindEndCause.UNEXPECTED_ERROR);
+                    rewindData.Device.RewindInfo.AddRewindEnd(DateTime.UtcNow, Providers.Device.DeviceEntityRewindData.RewindEndCause.Fail);
                 }
             });
         }

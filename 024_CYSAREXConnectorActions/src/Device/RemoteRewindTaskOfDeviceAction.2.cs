@@ -75,12 +75,12 @@ namespace CYSAREX.Connector.Actions.Device
 
                     } while (token != null);
 
-                    rewindData.Device.RewindInfo.AddRewindEnd(DateTime.UtcNow, Providers.Device.DeviceEntityRewindData.RewindEndCause.END_OF_REWIND);
+                    rewindData.Device.RewindInfo.AddRewindEnd(DateTime.UtcNow, Providers.Device.DeviceEntityRewindData.RewindEndCause.Ok);
                 }
                 catch (Exception)
                 {
                     // Reads queued from earlier pages stay queued when a later page fails.
-                    rewindData.Device.RewindInfo.AddRewindEnd(DateTime.UtcNow, Providers.Device.DeviceEntityRewindData.RewindEndCause.UNEXPECTED_ERROR);
+                    rewindData.Device.RewindInfo.AddRewindEnd(DateTime.UtcNow, Providers.Device.DeviceEntityRewindData.RewindEndCause.Fail);
                 }
             });
         }
