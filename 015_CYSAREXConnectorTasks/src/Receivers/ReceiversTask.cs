@@ -74,12 +74,12 @@ namespace CYSAREX.Connector.Tasks.Receivers
                                     // Rewind reads skip pointer deduplication and only increase
                                     // the rewind counters; reads in any mode other than Rewind or
                                     // Normal pass straight through.
-                                    if (x.Mode == TagReadReceivedMode.Rewind)
+                                    if (x.Mode == TagReadReceivedMode.Rewinded)
                                     {
                                         x.Device.RewindInfo.IncrementProcessedCounter();
                                         x.Device.TagReadStatsInfo.AddRewindTag();
                                     }
-                                    else if (x.Mode == TagReadReceivedMode.Normal)
+                                    else if (x.Mode == TagReadReceivedMode.OnLive)
                                     {
                                         if (x.Pointer.HasValue)
                                         {

@@ -151,7 +151,7 @@ namespace CYSAREX.Connector.Tasks.TsCloud
 
                 // A timing point that is not known yet is created with the External type.
                 TimingPointEntity timingPoint = timingpointProvider.GetTimingPoint(item.TimingPoint)
-                    ?? CreateTimingPointAction.GetAction().Execute(new CreateTimingPointActionArgument(item.TimingPoint, TimingPointEntity.TimingPointType.External));
+                    ?? CreateTimingPointAction.GetAction().Execute(new CreateTimingPointActionArgument(item.TimingPoint, TimingPointEntity.TimingPointType.Zenvovik));
 
                 // The device is obtained for every item that is not ignored; UniqueId and Type
                 // must have values or .Value throws.

@@ -28,7 +28,7 @@ namespace CYSAREX.Connector.Actions.Connection
 
             // A CLOUD_CONTROLLER timing point is kept while any local device is on it. For
             // example, with two such points and a local device on one, only the other is removed.
-            timingpointProvider.GetTimingPointsByFilter(x => x.Type == Providers.TimingPoint.TimingPointEntity.TimingPointType.CLOUD_CONTROLLER).ToList().ForEach((timingpoint) =>
+            timingpointProvider.GetTimingPointsByFilter(x => x.Type == Providers.TimingPoint.TimingPointEntity.TimingPointType.Zenvovik).ToList().ForEach((timingpoint) =>
             {
                 if (deviceProvider.GetDeviceByFilter(device => device.CurrentTimingPointId == timingpoint.Id && device.IsLocal).Any())
                 {

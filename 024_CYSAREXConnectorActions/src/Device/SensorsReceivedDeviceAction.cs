@@ -285,19 +285,19 @@ namespace CYSAREX.Connector.Actions.Device
                 var networkLevel = sensors.GetNumericStatus("networklevel");
                 deviceStatusInfo.Network.Level = networkLevel;
 
-                // Good is checked first, then Poor. With limits of 70 and 30: 70 is Good, 30 is
-                // Poor, and 50 is Normal.
+                // High is checked first, then Low. With limits of 70 and 30: 70 is High, 30 is
+                // Low, and 50 is Med.
                 if (networkLevel >= TsConnectorParameters.TsPMinimumGoodNetworkLevel)
                 {
-                    deviceStatusInfo.Network.Tag = DeviceEntityStatusResume.NetworkInfo.NetworkLevelTags.Good;
+                    deviceStatusInfo.Network.Tag = DeviceEntityStatusResume.NetworkInfo.NetworkLevelTags.High;
                 }
                 else if (networkLevel <= TsConnectorParameters.TsPMinimumPoorNetworkLevel)
                 {
-                    deviceStatusInfo.Network.Tag = DeviceEntityStatusResume.NetworkInfo.NetworkLevelTags.Poor;
+                    deviceStatusInfo.Network.Tag = DeviceEntityStatusResume.NetworkInfo.NetworkLevelTags.Low;
                 }
                 else
                 {
-                    deviceStatusInfo.Network.Tag = DeviceEntityStatusResume.NetworkInfo.NetworkLevelTags.Normal;
+                    deviceStatusInfo.Network.Tag = DeviceEntityStatusResume.NetworkInfo.NetworkLevelTags.Med;
                 }
             }
 

@@ -15,7 +15,7 @@ namespace CYSAREX.Connector.Actions.Device
             // While paused, live reads are discarded here rather than kept for later.
             if (tagReadReceived.Device.IsPaused) return;
 
-            TagReadReceivedQueueManagerFactory.GetManager().Add(tagReadReceived.TagRead, tagReadReceived.Device, TagReadReceivedMode.COMMON, tagReadReceived.Pointer);
+            TagReadReceivedQueueManagerFactory.GetManager().Add(tagReadReceived.TagRead, tagReadReceived.Device, TagReadReceivedMode.OnLive, tagReadReceived.Pointer);
         }
     }
 }

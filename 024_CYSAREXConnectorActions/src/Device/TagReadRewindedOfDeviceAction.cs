@@ -18,7 +18,7 @@ namespace CYSAREX.Connector.Actions.Device
             // so rewound reads still flow while live reads are held back.
             tagReadRewinded.Device.RewindInfo.IncrementTotalCounter();
 
-            TagReadReceivedQueueManagerFactory.GetManager().Add(tagReadRewinded.TagRead, tagReadRewinded.Device, TagReadReceivedMode.REWINDED);
+            TagReadReceivedQueueManagerFactory.GetManager().Add(tagReadRewinded.TagRead, tagReadRewinded.Device, TagReadReceivedMode.Rewinded);
         }
     }
 }

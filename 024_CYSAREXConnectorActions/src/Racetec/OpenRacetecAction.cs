@@ -45,7 +45,7 @@ namespace CYSAREX.Connector.Actions.Racetec
                         // SetAction is used here too.
                         BaseActionWithArgumentAndResponseManager<CreateTimingPointAction, CreateTimingPointActionArgument, TimingPointEntity>
                         .GetAction()
-                        .Execute(new CreateTimingPointActionArgument(x, type: TimingPointEntity.TimingPointType.Machine));
+                        .Execute(new CreateTimingPointActionArgument(x, type: TimingPointEntity.TimingPointType.RaceTec));
                     }
                     catch (ActionException aex)
                     {

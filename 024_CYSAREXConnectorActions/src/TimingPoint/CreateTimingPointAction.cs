@@ -25,7 +25,7 @@ namespace CYSAREX.Connector.Actions.TimingPoint
         /// <summary>
         /// If no type is given, the point is Local.
         /// </summary>
-        public CreateTimingPointActionArgument(string name, TimingPointEntity.TimingPointType type = TimingPointEntity.TimingPointType.Local)
+        public CreateTimingPointActionArgument(string name, TimingPointEntity.TimingPointType type = TimingPointEntity.TimingPointType.Manual)
         {
             Type = type;
             Name = name;

@@ -34,7 +34,7 @@ namespace CYSAREX.Connector.Actions.TimingPoint
             if (timingPointEntity == null)
                 return;
 
-            if (timingPointEntity.Type == TimingPointEntity.TimingPointType.Cloud)
+            if (timingPointEntity.Type == TimingPointEntity.TimingPointType.Zenvovik)
                 TimingPointBannedManagerFactory
                     .GetManager()
                     .RemoveCloudTimingPoint(timingPointEntity);
