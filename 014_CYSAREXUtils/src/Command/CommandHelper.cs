@@ -17,6 +17,12 @@ namespace CYSAREX.Utils.Command
                 _commandMask = "{{command}}";
                 _argument = "/c \"{{command}}\"";
             }
+            else
+            {
+                _shell = "sh";
+                _commandMask = "{{command}}";
+                _argument = "-c \"{{command}}\"";
+            }
         }
 
         private static string Execute(string command, out string error, int limit)

@@ -34,7 +34,7 @@ namespace CYSAREX.Connector.Tasks.Display
                     JsonHelper.ToJson(
                         new DisplayMessage
                         {
-                            ContentType = DisplayMessageType.Reset,
+                            ContentType = DisplayMessageType.OnQuitRequest,
                             Content = string.Empty
                         }
                     )

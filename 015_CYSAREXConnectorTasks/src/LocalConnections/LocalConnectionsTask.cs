@@ -151,7 +151,7 @@ namespace CYSAREX.Connector.Tasks.LocalConnections
                             // current timing point name before the read is dispatched.
                             item.TagRead.ForceTimingPoint(device.CurrentTimingPointInfo.Name);
 
-                            TagReadReceivedOfDeviceAction.GetAction().Execute(
+                            TagReadReceivedOfDeviceActionFactory.GetAction().Execute(
                                 new TagReadReceivedOfDeviceActionArgument(
                                     item.TagRead,
                                     device,
@@ -226,10 +226,10 @@ namespace CYSAREX.Connector.Tasks.LocalConnections
 
             if (isSync.HasValue && isSync.Value && !device.IsSync)
             {
-                MarkAsSyncDeviceAction.GetAction().Execute(device);
+                MarkAsSyncDeviceActionFactory.GetAction().Execute(device);
             }
 
-            SensorsReceivedDeviceAction.GetAction().Execute(
+            SensorsReceivedDeviceActionFactory.GetAction().Execute(
                 new SensorsReceivedDeviceActionArguments(status, device));
         }
 
@@ -255,7 +255,7 @@ namespace CYSAREX.Connector.Tasks.LocalConnections
         /// </summary>
         private static void OnRewindRequestCompleteReceived(Guid continuationToken, Connector.Providers.Device.DeviceEntity device)
         {
-            LocalRewindTaskOfDeviceAction.GetAction().Execute(
+            LocalRewindTaskOfDeviceActionFactory.GetAction().Execute(
                 new LocalRewindTaskOfDeviceActionArguments(
                     device,
                     continuationToken
@@ -269,7 +269,7 @@ namespace CYSAREX.Connector.Tasks.LocalConnections
         /// </summary>
         private static void OnSyncCompleteReceived(object sender, CYSAREX.Connector.Events.TsFirmwareEvents.SyncCompleteReceivedArguments syncCompleteReceivedData)
         {
-            MarkAsSyncDeviceAction.GetAction().Execute(
+            MarkAsSyncDeviceActionFactory.GetAction().Execute(
                 syncCompleteReceivedData.Device
             );
         }

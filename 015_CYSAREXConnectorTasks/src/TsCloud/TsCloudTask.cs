@@ -121,7 +121,7 @@ namespace CYSAREX.Connector.Tasks.TsCloud
                                    );
                             // GetPointer runs here, so each forwarded read takes the next number
                             // in its item's block.
-                            TagReadReceivedOfDeviceAction.GetAction().Execute(new TagReadReceivedOfDeviceActionArgument(model, device, tagReadItem.GetPointer()));
+                            TagReadReceivedOfDeviceActionFactory.GetAction().Execute(new TagReadReceivedOfDeviceActionArgument(model, device, tagReadItem.GetPointer()));
                         });
                     });
             });
@@ -149,13 +149,13 @@ namespace CYSAREX.Connector.Tasks.TsCloud
                     return;
                 }
 
-                // A timing point that is not known yet is created with the External type.
+                // A timing point that is not known yet is created with the Zenvovik type.
                 TimingPointEntity timingPoint = timingpointProvider.GetTimingPoint(item.TimingPoint)
-                    ?? CreateTimingPointAction.GetAction().Execute(new CreateTimingPointActionArgument(item.TimingPoint, TimingPointEntity.TimingPointType.Zenvovik));
+                    ?? CreateTimingPointActionFactory.GetAction().Execute(new CreateTimingPointActionArgument(item.TimingPoint, TimingPointEntity.TimingPointType.Zenvovik));
 
                 // The device is obtained for every item that is not ignored; UniqueId and Type
                 // must have values or .Value throws.
-                DeviceEntity device = CreateRemoteDeviceAction.GetAction().Execute(new CreateRemoteDeviceActionArguments(timingPoint, new Models.DeviceInfoTsModel(item.DeviceInfo.UniqueId.Value, item.DeviceInfo.Name, item.DeviceInfo.Type.Value))
+                DeviceEntity device = CreateRemoteDeviceActionFactory.GetAction().Execute(new CreateRemoteDeviceActionArguments(timingPoint, new Models.DeviceInfoTsModel(item.DeviceInfo.UniqueId.Value, item.DeviceInfo.Name, (Models.DeviceInfoTsModel.DeviceType)item.DeviceInfo.Type.Value, item.DeviceInfo.Payload))
                 {
                 });
 
@@ -165,7 +165,7 @@ namespace CYSAREX.Connector.Tasks.TsCloud
 
                 // Converts each status entry into a StatusItem under the same key and sends them
                 // with the status moment as sensor data.
-                SensorsReceivedDeviceAction.GetAction().Execute(new SensorsReceivedDeviceActionArguments(new StatusResumeTsModel(item.DeviceStatus.Status.ToDictionary(x => x.Key, y => new StatusResumeTsModel.StatusItem(y.Value.StatusType.Value, y.Value.StatusValue)), item.DeviceStatus.Moment.Value), device));
+                SensorsReceivedDeviceActionFactory.GetAction().Execute(new SensorsReceivedDeviceActionArguments(new StatusResumeTsModel(item.DeviceStatus.Status.ToDictionary(x => x.Key, y => new StatusResumeTsModel.StatusItem(y.Value.StatusType.Value, y.Value.StatusValue)), item.DeviceStatus.Moment.Value), device));
 
                 if (item.LastSyncResolved.HasValue)
                 {
@@ -174,7 +174,7 @@ namespace CYSAREX.Connector.Tasks.TsCloud
                     // changes nothing.
                     if (item.LastSyncResolved.Value > device.LastSync)
                     {
-                        MarkAsSyncDeviceAction.GetAction().Execute(device);
+                        MarkAsSyncDeviceActionFactory.GetAction().Execute(device);
                         device.AddSync(item.LastSyncResolved.Value);
                     }
                 }
@@ -191,7 +191,7 @@ namespace CYSAREX.Connector.Tasks.TsCloud
         private static void OnRewindRequestCompleteReceived(object sender, TsCloudEvents.RewindRequestCompleteReceivedArguments rewindRequestReceivedData)
         {
            // Hands the completed rewind result and its device to the remote rewind action.
-           RemoteRewindTaskOfDeviceAction.GetAction().Execute(new RemoteRewindTaskOfDeviceActionArguments(rewindRequestReceivedData.Device, rewindRequestReceivedData.Result));
+           RemoteRewindTaskOfDeviceActionFactory.GetAction().Execute(new RemoteRewindTaskOfDeviceActionArguments(rewindRequestReceivedData.Device, rewindRequestReceivedData.Result));
         }
 
         private static void OnSyncRequestCompleteReceived(object sender, TsCloudEvents.SyncRequestCompleteReceivedArguments syncRequestCompleteReceivedArguments)

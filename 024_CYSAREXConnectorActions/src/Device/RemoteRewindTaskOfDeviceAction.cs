@@ -3,7 +3,6 @@
  * shared action instance that takes these arguments.
  */
 using CYSAREX.Connector.Providers.Device;
-using CYSAREX.Connector.Providers.Managers.Connection.Handler.DeviceRequests;
 using CYSAREX.Connector.TsCloudClient.v1;
 
 namespace CYSAREX.Connector.Actions.Device

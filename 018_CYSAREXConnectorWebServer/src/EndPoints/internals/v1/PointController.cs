@@ -34,7 +34,7 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
                 var ipAddress = IPAddress.Parse(data["ipAddress"]).ToString();
                 var timingpoint = Guid.Parse(data["timingPoint"]);
 
-                CreateLocalConnectionAction.GetAction().Execute(new CreateLocalConnectionActionArguments(
+                CreateLocalConnectionActionFactory.GetAction().Execute(new CreateLocalConnectionActionArguments(
                     ipAddress, timingpoint));
 
                 return Ok();
@@ -62,7 +62,7 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
                 if (string.IsNullOrEmpty(data["id"]))
                     return BadRequest();
 
-                RemoveDeviceAction.GetAction().Execute(Guid.Parse(data["id"]));
+                RemoveDeviceActionFactory.GetAction().Execute(Guid.Parse(data["id"]));
 
                 return Ok();
             }
@@ -87,7 +87,7 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
 
                 var id = Guid.Parse(data["id"]);
 
-                PauseDeviceAction.GetAction().Execute(id);
+                PauseDeviceActionFactory.GetAction().Execute(id);
 
                 return Ok();
             }
@@ -114,7 +114,7 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
                 if (string.IsNullOrEmpty(data["id"]))
                     return BadRequest();
 
-                PlayDeviceAction.GetAction().Execute(Guid.Parse(data["id"]));
+                PlayDeviceActionFactory.GetAction().Execute(Guid.Parse(data["id"]));
 
                 return Ok();
             }
@@ -141,7 +141,7 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
                 if (string.IsNullOrEmpty(data["id"]))
                     return BadRequest();
             
-                SyncRequestDeviceAction.GetAction().Execute(Guid.Parse(data["id"]));
+                SyncRequestDeviceActionFactory.GetAction().Execute(Guid.Parse(data["id"]));
 
                 return Ok();
             }
@@ -174,7 +174,7 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
                 if (string.IsNullOrEmpty(data["SelectedTimingPointId"]))
                     return BadRequest();
 
-                RewindRequestDeviceAction.GetAction().Execute(new RewindRequestDeviceActionArguments(
+                RewindRequestDeviceActionFactory.GetAction().Execute(new RewindRequestDeviceActionArguments(
                     string.IsNullOrEmpty(data["From"]) ? (DateTime?)null : Convert.ToDateTime(data["From"]),
                     string.IsNullOrEmpty(data["To"]) ? (DateTime?)null : Convert.ToDateTime(data["To"]),
                     Convert.ToInt32(data["Offset"]), Guid.Parse(data["SelectedTimingPointId"]), Guid.Parse(data["id"])));
@@ -204,7 +204,7 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
                 if (string.IsNullOrEmpty(data["id"]))
                     return BadRequest();
 
-                RewindEndRequestDeviceAction.GetAction().Execute(Guid.Parse(data["id"]));
+                RewindEndRequestDeviceActionFactory.GetAction().Execute(Guid.Parse(data["id"]));
 
                 return Ok();
             }
@@ -231,7 +231,7 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
                 if (string.IsNullOrEmpty(data["id"]))
                     return BadRequest();
 
-                UndoIgnoreDeviceAction.GetAction().Execute(Guid.Parse(data["id"]));
+                UndoIgnoreDeviceActionFactory.GetAction().Execute(Guid.Parse(data["id"]));
 
                 return Ok();
             }
@@ -270,7 +270,7 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
                 if (srcId == destId)
                     return Ok();
 
-                MoveDeviceAction.GetAction().Execute(new MoveDeviceActionArguments(
+                MoveDeviceActionFactory.GetAction().Execute(new MoveDeviceActionArguments(
                     srcId, destId, Guid.Parse(data["id"])));
 
                 return Ok();

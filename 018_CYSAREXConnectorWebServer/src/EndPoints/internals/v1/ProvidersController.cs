@@ -90,7 +90,7 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
                     CronometrarFilterTypeTwo = Convert.ToBoolean(data["CronometrarFilterTypeTwo"])
                 };
 
-                TestConnectionCronometrarAction.GetAction().Execute(config);
+                TestConnectionCronometrarActionFactory.GetAction().Execute(config);
 
                 return Ok();
             }
@@ -111,7 +111,7 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
         {
             try
             {                
-                OpenCronometrarAction.GetAction().Execute();
+                OpenCronometrarActionFactory.GetAction().Execute();
 
                 return Ok();
             }
@@ -128,7 +128,7 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
         {
             try
             {                
-                CloseCronometrarAction.GetAction().Execute();
+                CloseCronometrarActionFactory.GetAction().Execute();
 
                 return Ok();
             }
@@ -241,7 +241,7 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
                 if (!string.IsNullOrEmpty(data["RacetecWavesChip"]))
                     config.RacetecWavesChip = data["RacetecWavesChip"];
 
-                TestConnectionRacetecAction.GetAction().Execute(config);
+                TestConnectionRacetecActionFactory.GetAction().Execute(config);
 
                 return Ok();
             }
@@ -262,7 +262,7 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
         {
             try
             {
-                 OpenRacetecAction.GetAction().Execute();
+                 OpenRacetecActionFactory.GetAction().Execute();
 
                 return Ok();
             }
@@ -279,7 +279,7 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
         {
             try
             {
-                CloseRacetecAction.GetAction().Execute();
+                CloseRacetecActionFactory.GetAction().Execute();
 
                 return Ok();
             }
