@@ -9,11 +9,15 @@ namespace CYSAREX.Connector.WebServer
 {
     public class Bootstrapper : DefaultNancyBootstrapper
     {
+        // Registered before Nancy's startup looks for the embedded views.
+        static Bootstrapper()
+        {
+            ResourceViewLocationProvider.RootNamespaces.Add(AssemblyHelper.Assembly, AssemblyHelper.BaseName + ".FrontEnd.Views");
+        }
+
         protected override void ApplicationStartup(TinyIoCContainer container, IPipelines pipelines)
         {
             GzipCompression.EnableGzipCompression(pipelines);
-
-            ResourceViewLocationProvider.RootNamespaces.Add(AssemblyHelper.Assembly, AssemblyHelper.BaseName + ".FrontEnd.Views");
 
             base.ApplicationStartup(container, pipelines);
         }
