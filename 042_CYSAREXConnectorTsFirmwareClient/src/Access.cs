@@ -1,0 +1,50 @@
+/*
+ * The firmware reader's login answer: the token, the pointer of its latest read and what the
+ * reader is (id, name, type).
+ */
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace CYSAREX.Connector.TsFirmwareClient.v1
+{
+    public class TsConnectorAccessOutput
+    {
+        [JsonProperty("Token")]
+        public Guid? Token { get; set; }
+
+        [JsonProperty("TagReadPointer")]
+        public long? TagReadPointer { get; set; }
+
+        [JsonProperty("Info")]
+        public DeviceInfoTsModel Info { get; set; }
+    }
+
+    public class DeviceInfoTsModel
+    {
+        [JsonProperty("UniqueId")]
+        public Guid? UniqueId { get; set; }
+
+        [JsonProperty("Name")]
+        public string Name { get; set; }
+
+        [JsonProperty("Type")]
+        public DeviceInfoTsModelType? Type { get; set; }
+
+        [JsonProperty("Payload")]
+        public Dictionary<string, string> Payload { get; set; }
+    }
+
+    /// <summary>
+    /// The device type codes of the connector's models (1 and 2 are firmware readers).
+    /// </summary>
+    public enum DeviceInfoTsModelType
+    {
+        _1 = 1,
+        _2 = 2,
+        _10 = 10,
+        _20 = 20,
+        _30 = 30,
+        _50 = 50
+    }
+}
