@@ -452,21 +452,15 @@ namespace CYSAREX.Azure.Redis.Operations
             var server = redis.GetServer(redis.GetEndPoints()[0]);
             // Only the first endpoint the multiplexer knows is scanned, so keys held only on other
             // endpoints are not listed, and an empty endpoint array throws on the index. The
-            // token's cursor lets the scan start where an earlier call stopped.
+            // token's cursor and offset let the scan start where an earlier call stopped.
             var cursor = token.Cursor;
 
             // KEYS
             var results = server.Keys(database: 0, pageSize: token.PageSize, cursor: cursor, pageOffset: token.PageOffset, pattern: pattern);
-            // Keys is lazy: nothing is sent until the returned Select and ToList enumerate it.
-            // That enumeration keeps requesting pages of PageSize keys until the server's cursor
-            // returns to zero, so the list holds every match from the starting cursor onward. The
-            // cast works because the library's result implements IScanningCursor; its cursor and
-            // offset advance as enumeration runs, which here happens after the token reads them.
-            // Pattern uses glob syntax, and "*" matches every key.
-            token.UpdateFromScanningCursor((IScanningCursor)results);
-
-            // Returns all list
-            return results.Select(x => x.ToString()).ToList();
+            // Keys is lazy: nothing is sent until TakeScanPage enumerates it. It takes the keys of
+            // one server page (PageSize is the count asked per page) and moves the token on, to
+            // cursor 0 once the scan has ended. Pattern uses glob syntax, and "*" matches every key.
+            return results.TakeScanPage(token).Select(x => x.ToString()).ToList();
         }
     }
 }

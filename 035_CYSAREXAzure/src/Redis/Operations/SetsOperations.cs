@@ -645,14 +645,11 @@ namespace CYSAREX.Azure.Redis.Operations
             // the starting cursor and its PageOffset as the number of items to skip. It returns a
             // lazy sequence that sends SSCAN commands only while it is being enumerated.
             IEnumerable<RedisValue> result = redis.GetDatabase().SetScan(key, pattern, token.PageSize, token.Cursor, token.PageOffset);
-            // The cast relies on the sequence returned by SetScan also implementing
-            // IScanningCursor, which the library's scan enumerable does. The token takes its
-            // cursor state from that object.
-            token.UpdateFromScanningCursor((IScanningCursor)result);
-            // ToList forces the enumeration, so the SSCAN round trips happen here. SSCAN may
-            // return a member more than once while the set changes during iteration, so the
-            // collection can contain repeats.
-            return result.ToList().GetValues();
+            // TakeScanPage forces the enumeration, so the SSCAN round trips happen here; it takes
+            // the members of one server page and moves the token on. A small set comes back whole
+            // in one page. SSCAN may return a member more than once while the set changes during
+            // iteration, so the collection can contain repeats.
+            return result.TakeScanPage(token).GetValues();
         }
 
         /// <summary>

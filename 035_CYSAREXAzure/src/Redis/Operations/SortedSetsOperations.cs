@@ -773,13 +773,11 @@ namespace CYSAREX.Azure.Redis.Operations
                                             pageSize: token.PageSize,
                                             cursor: token.Cursor,
                                             pageOffset: token.PageOffset);
-            // The cast throws InvalidCastException if the returned sequence does not implement
-            // IScanningCursor. The scan position passes between calls only through the token, so
-            // callers must hand the same token back to continue a scan.
-            token.UpdateFromScanningCursor((IScanningCursor)enumerator);
-            // ToList enumerates the scan results, and GetValues turns the entries into a
-            // member-to-score dictionary; this scan has only a synchronous form.
-            return enumerator.ToList().GetValues();
+            // The scan position passes between calls only through the token, so callers must
+            // hand the same token back to continue a scan. TakeScanPage takes the entries of one
+            // server page and moves the token on; GetValues turns the entries into a
+            // member-to-score dictionary. This scan has only a synchronous form.
+            return enumerator.TakeScanPage(token).GetValues();
         }
 
         public static IDictionary<T, double> SelectSortedSetItems<T>(this IConnectionMultiplexer redis, string key, IContinuatorToken token, string pattern = "")

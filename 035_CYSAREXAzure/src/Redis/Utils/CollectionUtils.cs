@@ -1,7 +1,8 @@
 /*
  * Extension methods that convert between ordinary collections and StackExchange.Redis values, keys
  * and sorted-set entries. The generic overloads pass each element through SerializeUtils as JSON,
- * while the string overloads cast directly, so text is stored as is.
+ * while the string overloads cast directly, so text is stored as is. TakeScanPage reads one page
+ * of a scan and moves a continuation token on.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -85,6 +86,32 @@ namespace CYSAREX.Azure.Redis.Utils
         internal static ICollection<KeyValuePair<string, string>> NormalizeKeyValuerPair<T>(this ICollection<KeyValuePair<string, T>> values)
         {
             return values.Select(keyValuePair => new KeyValuePair<string, string>(keyValuePair.Key, SerializeUtils.SerializeObject(keyValuePair.Value))).ToArray();
+        }
+
+        /// <summary>
+        /// Takes the items of the one server page the token points at, skipping its PageOffset
+        /// items, then leaves the token at the start of the next page, or at cursor 0 once the
+        /// scan has ended. PageSize is the count asked of the server per page.
+        /// </summary>
+        internal static List<T> TakeScanPage<T>(this IEnumerable<T> scan, IContinuatorToken token)
+        {
+            var page = new List<T>();
+            using (var items = scan.GetEnumerator())
+            {
+                var cursor = (IScanningCursor)items;
+                while (items.MoveNext())
+                {
+                    if (cursor.Cursor != token.Cursor)
+                    {
+                        token.UpdateFromScanningCursor(cursor);
+                        return page;
+                    }
+                    page.Add(items.Current);
+                }
+            }
+            token.Cursor = 0;
+            token.PageOffset = 0;
+            return page;
         }
 
         internal static KeyValuePair<RedisKey, RedisValue>[] GetKeyValuePairs(this ICollection<KeyValuePair<string, string>> values)

@@ -9,11 +9,6 @@ using System.Threading;
 
 namespace CYSAREX.Azure.Redis.Utils
 {
-        public interface IConnectionLimitUtils
-        {
-            void check();
-        }
-
     public class ConnectionLimitUtils:IConnectionLimitUtils
     {
         private static IConnectionLimitUtils _instance;

@@ -2,7 +2,8 @@
  * Static facade over a replaceable ISerializeUtils instance: the internal static methods forward
  * to whatever SetInstance stored, or else to a default Json.NET implementation created on first
  * use. The collection and dictionary forms apply the single-object methods element by element, so
- * a replaced instance changes all of them together.
+ * a replaced instance changes all of them together. SerializeExtensions offers the same statics
+ * as extension methods, the collection form as a string array.
  */
 using Newtonsoft.Json;
 using System.Collections.Generic;
@@ -10,16 +11,6 @@ using System.Linq;
 
 namespace CYSAREX.Azure.Redis.Utils
 {
-    public interface ISerializeUtils
-    {
-        string serializeObject<T>(T objectToSerialize);
-        T deserializeObject<T>(string stringToDeserialize);
-        ICollection<string> serializeCollection<T>(ICollection<T> collectionToSerialize);
-        ICollection<T> deserializeCollection<T>(ICollection<string> collectionToDeserialize);
-        IDictionary<string, double> serializeDictionary<T>(IDictionary<T, double> dictionaryToSerialize);
-        IDictionary<T, double> deserializeDictionary<T>(IDictionary<string, double> dictionaryToDeserialize);
-    }
-
     public class SerializeUtils : ISerializeUtils
     {
         private static ISerializeUtils _instance;
@@ -113,5 +104,20 @@ namespace CYSAREX.Azure.Redis.Utils
                 keyValuePair => deserializeObject<T>(keyValuePair.Key),
                 keyValuePair => keyValuePair.Value);
         }
+    }
+
+    internal static class SerializeExtensions
+    {
+        internal static string SerializeObject<T>(this T objectToSerialize) => SerializeUtils.SerializeObject(objectToSerialize);
+
+        internal static T DeserializeObject<T>(this string stringToDeserialize) => SerializeUtils.DeserializeObject<T>(stringToDeserialize);
+
+        internal static string[] SerializeCollection<T>(this ICollection<T> collectionToSerialize) => SerializeUtils.SerializeCollection(collectionToSerialize).ToArray();
+
+        internal static ICollection<T> DeserializeCollection<T>(this ICollection<string> collectionToDeserialize) => SerializeUtils.DeserializeCollection<T>(collectionToDeserialize);
+
+        internal static IDictionary<string, double> SerializeDictionary<T>(this IDictionary<T, double> dictionaryToSerialize) => SerializeUtils.SerializeDictionary(dictionaryToSerialize);
+
+        internal static IDictionary<T, double> DeserializeDictionary<T>(this IDictionary<string, double> dictionaryToDeserialize) => SerializeUtils.DeserializeDictionary<T>(dictionaryToDeserialize);
     }
 }

@@ -562,13 +562,13 @@ namespace CYSAREX.Azure.Storage.TableStorage
 
         #region Helper Execution Methods
         /// <summary>
-        /// Builds the trace label from the operation type name, the entity's runtime type and the
-        /// table name, then resolves the table inside the traced delegate so client creation is
-        /// part of the traced call.
+        /// Builds the trace label from the operation type name, the entity's runtime type (blank for
+        /// a retrieve, which carries no entity) and the table name, then resolves the table inside
+        /// the traced delegate so client creation is part of the traced call.
         /// </summary>
         private static TableResult Execute(TableOperation operation, string tableName, TableStorageSharedAccessSignature sas)
         {
-            return TraceHelper.TraceExecution($"Execute '{Enum.GetName(typeof(TableOperationType), operation.OperationType)}' of '{operation.Entity.GetType()}' data on '{tableName}'", () =>
+            return TraceHelper.TraceExecution($"Execute '{Enum.GetName(typeof(TableOperationType), operation.OperationType)}' of '{operation.Entity?.GetType()}' data on '{tableName}'", () =>
             {
                 CloudTable table = GetTable(tableName, sas);
                 // Returns the service's TableResult; callers that read only Result rely on the
@@ -585,7 +585,7 @@ namespace CYSAREX.Azure.Storage.TableStorage
         /// </summary>
         private static async Task<TableResult> ExecuteAsync(TableOperation operation, string tableName, TableStorageSharedAccessSignature sas)
         {
-            return await TraceHelper.TraceExecutionAsync($"Execute '{Enum.GetName(typeof(TableOperationType), operation.OperationType)}' of '{operation.Entity.GetType()}' data on '{tableName}'", async () =>
+            return await TraceHelper.TraceExecutionAsync($"Execute '{Enum.GetName(typeof(TableOperationType), operation.OperationType)}' of '{operation.Entity?.GetType()}' data on '{tableName}'", async () =>
             {
                 CloudTable table = GetTable(tableName, sas);
                 TableResult result = await table.ExecuteAsync(operation);

@@ -69,8 +69,8 @@ namespace CYSAREX.Azure.Storage.BlobStorage.Helpers
             do
             {
                 var blobSegment = containerDir == null
-                    ? container.ListBlobsSegmented(prefix: prefix, useFlatBlobListing: true, blobListingDetails: BlobListingDetails.All, maxResults: AzureStorageConfiguration.MaxItemPerBatchRequest, currentToken: continuationToken)
-                    : containerDir.ListBlobsSegmented(useFlatBlobListing: true, blobListingDetails: BlobListingDetails.All, maxResults: AzureStorageConfiguration.MaxItemPerBatchRequest, currentToken: continuationToken);
+                    ? container.ListBlobsSegmented(prefix: prefix, useFlatBlobListing: true, blobListingDetails: BlobListingDetails.All, maxResults: AzureStorageConfiguration.MaxItemPerBatchRequest, currentToken: continuationToken, options: null, operationContext: null)
+                    : containerDir.ListBlobsSegmented(useFlatBlobListing: true, blobListingDetails: BlobListingDetails.All, maxResults: AzureStorageConfiguration.MaxItemPerBatchRequest, currentToken: continuationToken, options: null, operationContext: null);
 
                 // A null token means the last page was read; the page size comes from
                 // AzureStorageConfiguration.MaxItemPerBatchRequest.
