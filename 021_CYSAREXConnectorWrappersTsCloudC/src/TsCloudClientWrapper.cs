@@ -106,7 +106,7 @@ namespace CYSAREX.Connector.Wrappers.TsCloudClient
 
         public bool IsAuthenticated => !string.IsNullOrWhiteSpace(_token);
 
-        public ClientHandlerType ClientType => ClientHandlerType.TsCloudClientWrapper;
+        public ClientHandlerType ClientType => ClientHandlerType.TsCloud;
 
         public void GetTagreads(
              long skip,
@@ -185,7 +185,7 @@ namespace CYSAREX.Connector.Wrappers.TsCloudClient
                     {
                         Name = device.DeviceInfo.Name,
                         UniqueId = device.DeviceInfo.UniqueId,
-                        Type = device.DeviceInfo.Type
+                        Type = (SyncRequestEntryType)device.DeviceInfo.Type
                     },
                     null),
                     exception => Logger.Error(exception),

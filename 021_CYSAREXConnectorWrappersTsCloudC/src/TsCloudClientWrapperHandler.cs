@@ -35,7 +35,7 @@ namespace CYSAREX.Connector.Wrappers.TsCloudClient
 
         public DateTime ConnectionStartUtcTime => Wrapper.ConnectionStartUtcTime;
 
-        public ClientHandlerType ClientType => Wrapper?.ClientType ?? ClientHandlerType.TsCloudClientWrapper;
+        public ClientHandlerType ClientType => Wrapper?.ClientType ?? ClientHandlerType.TsCloud;
 
         public bool IsAuthenticated => Wrapper.IsAuthenticated;
         public bool IsConnected => Wrapper.IsConnected;
