@@ -1,15 +1,41 @@
 /*
- * The program's start: configures log4net to the console.
+ * The program's start: configures log4net to the console, subscribes this host to the app events
+ * (prepare confirm prints the dashboard URL, display updates print the pushed script as this
+ * host's display, quit confirm stops the connector and exits), then starts the connector and
+ * waits. Ctrl+C is this host's quit request: the display is told, then the same quit path runs.
  */
+using System;
+using System.Threading;
+using CYSAREX.Connector.Events;
+using CYSAREX.Connector.Parameters;
 using log4net.Config;
 
 namespace CYSAREX.Connector.Host
 {
     public static class Program
     {
+        private static readonly ManualResetEvent QuitConfirmed = new ManualResetEvent(false);
+
         public static int Main(string[] args)
         {
             BasicConfigurator.Configure();
+
+            AppEvents.OnPrepareConfirm += (sender, e) =>
+                Console.WriteLine($"Dashboard: http://localhost:{TsConnectorParameters.Port}/");
+            AppEvents.OnDisplayUpdate += (sender, script) => Console.WriteLine("Display: " + script);
+            AppEvents.OnQuitConfirm += (sender, e) => QuitConfirmed.Set();
+            Console.CancelKeyPress += (sender, e) =>
+            {
+                e.Cancel = true;
+                AppEvents.RaiseQuitRequest();
+                AppEvents.RaiseQuitConfirm();
+            };
+
+            TsConnectorFactory.GetInstance().Start();
+
+            QuitConfirmed.WaitOne();
+            TsConnectorFactory.GetInstance().Stop();
+            Environment.Exit(0);
             return 0;
         }
     }

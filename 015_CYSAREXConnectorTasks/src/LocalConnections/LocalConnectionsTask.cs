@@ -19,6 +19,8 @@ using CYSAREX.Connector.Providers.Managers.Connection;
 using CYSAREX.Connector.Providers.Managers.Device;
 using CYSAREX.Connector.TsFirmwareClient.v1;
 using CYSAREX.Utils.Sequencer;
+using DeviceInfoTsModel = CYSAREX.Connector.Models.DeviceInfoTsModel;
+using TagReadTsModel = CYSAREX.Connector.Models.TagReadTsModel;
 using TagReadItem = CYSAREX.Connector.TsFirmwareClient.v1.TagReadItem;
 using TagReadsReceivedArguments = CYSAREX.Connector.Events.TsFirmwareEvents.TagReadsReceivedArguments;
 
@@ -179,7 +181,7 @@ namespace CYSAREX.Connector.Tasks.LocalConnections
                     e.Result.Status.ToDictionary(
                         x => x.Key,
                         x => new StatusResumeTsModel.StatusItem(
-                            x.Value.StatusType.Value,
+                            (StatusResumeTsModel.StatusDeclaredType)x.Value.StatusType.Value,
                             x.Value.StatusValue
                         )
                     ),
@@ -198,7 +200,7 @@ namespace CYSAREX.Connector.Tasks.LocalConnections
                     e.Result.Status.ToDictionary(
                         x => x.Key,
                         x => new StatusResumeTsModel.StatusItem(
-                            x.Value.StatusType.Value,
+                            (StatusResumeTsModel.StatusDeclaredType)x.Value.StatusType.Value,
                             x.Value.StatusValue
                         )
                     ),
@@ -280,7 +282,7 @@ namespace CYSAREX.Connector.Tasks.LocalConnections
                 new DeviceInfoTsModel(
                     e.DeviceInfo.UniqueId.Value,
                     e.DeviceInfo.Name,
-                    e.DeviceInfo.Type.Value,
+                    (DeviceInfoTsModel.DeviceType)e.DeviceInfo.Type.Value,
                     e.DeviceInfo.Payload
                 ),
                 e.ConnectionId,
@@ -294,7 +296,7 @@ namespace CYSAREX.Connector.Tasks.LocalConnections
                 new DeviceInfoTsModel(
                     e.DeviceInfo.UniqueId.Value,
                     e.DeviceInfo.Name,
-                    e.DeviceInfo.Type.Value,
+                    (DeviceInfoTsModel.DeviceType)e.DeviceInfo.Type.Value,
                     e.DeviceInfo.Payload
                 ),
                 e.ConnectionId,

@@ -165,7 +165,7 @@ namespace CYSAREX.Connector.Tasks.TsCloud
 
                 // Converts each status entry into a StatusItem under the same key and sends them
                 // with the status moment as sensor data.
-                SensorsReceivedDeviceActionFactory.GetAction().Execute(new SensorsReceivedDeviceActionArguments(new StatusResumeTsModel(item.DeviceStatus.Status.ToDictionary(x => x.Key, y => new StatusResumeTsModel.StatusItem(y.Value.StatusType.Value, y.Value.StatusValue)), item.DeviceStatus.Moment.Value), device));
+                SensorsReceivedDeviceActionFactory.GetAction().Execute(new SensorsReceivedDeviceActionArguments(new Models.StatusResumeTsModel(item.DeviceStatus.Status.ToDictionary(x => x.Key, y => new Models.StatusResumeTsModel.StatusItem((Models.StatusResumeTsModel.StatusDeclaredType)y.Value.StatusType.Value, y.Value.StatusValue)), item.DeviceStatus.Moment.Value), device));
 
                 if (item.LastSyncResolved.HasValue)
                 {
