@@ -1,13 +1,16 @@
 /*
- * The program's start: configures log4net to the console, subscribes this host to the app events
- * (prepare confirm prints the dashboard URL, display updates print the pushed script as this
- * host's display, quit confirm stops the connector and exits), then starts the connector and
- * waits. Ctrl+C is this host's quit request: the display is told, then the same quit path runs.
+ * The program's start: configures log4net to the console, sets the update engine, subscribes this
+ * host to the app events (prepare confirm prints the dashboard URL, display updates print the
+ * pushed script as this host's display, quit confirm stops the connector and exits), then starts
+ * the connector, checks once for an update and waits. Ctrl+C is this host's quit request: the
+ * display is told, then the same quit path runs.
  */
 using System;
 using System.Threading;
 using CYSAREX.Connector.Events;
 using CYSAREX.Connector.Parameters;
+using CYSAREX.Connector.Wrappers.UpdateEngine;
+using log4net;
 using log4net.Config;
 
 namespace CYSAREX.Connector.Host
@@ -19,6 +22,7 @@ namespace CYSAREX.Connector.Host
         public static int Main(string[] args)
         {
             BasicConfigurator.Configure();
+            UpdateEngineWrapperFactory.SetWrapper(new UpdateEngineWrapper());
 
             AppEvents.OnPrepareConfirm += (sender, e) =>
                 Console.WriteLine($"Dashboard: http://localhost:{TsConnectorParameters.Port}/");
@@ -32,6 +36,14 @@ namespace CYSAREX.Connector.Host
             };
 
             TsConnectorFactory.GetInstance().Start();
+            try
+            {
+                UpdateEngineWrapperFactory.GetWrapper().CheckForUpdateAvailable();
+            }
+            catch (Exception e)
+            {
+                LogManager.GetLogger(typeof(Program)).Error("Update check failed", e);
+            }
 
             QuitConfirmed.WaitOne();
             TsConnectorFactory.GetInstance().Stop();
