@@ -213,6 +213,7 @@ namespace CYSAREX.Connector.Langs
 
                 ["tsconnector.title.movepoint"] = "Do you really want to move the device to the selected Timing Point?",
                 ["tsconnector.error.moveremotepoint"] = "Remote devices cannot be moved",
+                ["tsconnector.error.movepoint.isrewind"] = "A device in rewind cannot be moved",
                 ["tsconnector.literal.racelistempty"] = "No races at Zenvovik?"  ,
 
                 ["tsconnector.literal.copernico"] = "Copernico",

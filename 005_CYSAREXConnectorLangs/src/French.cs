@@ -74,6 +74,7 @@ namespace CYSAREX.Connector.Langs
                 { "tsconnector.error.cronometrar.nombrecarreraactiva", "Erreur de prendre un nom d'une course active à partir de Cronometrar" },
                 { "tsconnector.error.badcopernicourl", "URL incorrecte ou inaccessible" },
                 { "tsconnector.error.moveremotepoint", "Les systèmes distants ne peuvent pas être déplacé de point chrono" },
+                { "tsconnector.error.movepoint.isrewind", "Un système en rewind ne peut pas être déplacé de point chrono" },
 
                 { "tsconnector.csv.enable", "L'export vers CSV activé" },
                 { "tsconnector.csv.disable", "L'export vers CSV désactivé" },

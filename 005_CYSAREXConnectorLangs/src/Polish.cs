@@ -205,6 +205,7 @@ namespace CYSAREX.Connector.Langs
                 { "tsconnector.literal.tsrex.tsstatus.overcurrentonoutput3", "Nadmiar prądu na wyjściu 3" },
                 { "tsconnector.title.movepoint", "Chcesz przenieść urządzenie z punktu kontrolnego?" },
                 { "tsconnector.error.moveremotepoint", "Urządzenia podłączone zdalnie nie mogą zmieniać przypisanego punktu kontrolnego" },
+                { "tsconnector.error.movepoint.isrewind", "Urządzenie w trakcie rewind nie może zmienić punktu kontrolnego" },
                 { "tsconnector.literal.racelistempty", "Brak biegów w Zenvovik?" },
                 { "tsconnector.literal.copernico", "Copernico" },
                 { "tsconnector.title.copernicoconfig", "Konfiguracja Copernico" },

@@ -210,6 +210,7 @@ namespace CYSAREX.Connector.Langs
                 ["tsconnector.error.moveremotepoint"] = "Os equipamentos remotos não se podem mudar de ponto de controle",
                 ["tsconnector.title.movepoint"] = "Pretende mudar o equipamento de ponto de controle?",
                 ["tsconnector.error.moveremotepoint"] = "Os equipamentos remotos não se podem mudar de ponto de controle",
+                ["tsconnector.error.movepoint.isrewind"] = "Um equipamento em rewind não se pode mudar de ponto de controle",
                 ["tsconnector.literal.racelistempty"] = "Não existem corridas em Zenvovik?",
 
                 ["tsconnector.literal.copernico"] = "Copernico",

@@ -203,6 +203,7 @@ namespace CYSAREX.Connector.Langs
                 { "tsconnector.literal.tsrex.tsstatus.overcurrentonoutput3", "Избыточный ток на выводе 2" },
                 { "tsconnector.title.movepoint", "Вы хотите переместить устройство из TimingPoint?" },
                 { "tsconnector.error.moveremotepoint", "Удаленные устройства не могут быть перемещены из TimingPoint" },
+                { "tsconnector.error.movepoint.isrewind", "Устройство в режиме rewind не может быть перемещено из TimingPoint" },
                 { "tsconnector.literal.racelistempty", "Нет соревнований в Zenvovik?" },
                 { "tsconnector.literal.copernico", "Copernico" },
                 { "tsconnector.title.copernicoconfig", "Настройки Copernico" },

@@ -72,6 +72,7 @@ namespace CYSAREX.Connector.Langs
                 { "tsconnector.error.cronometrar.nombrecarreraactiva", "Error al obtener nombre de carrera activa de Cronometrar" },
                 { "tsconnector.error.badcopernicourl", "URL no válida o inalcanzable" },
                 { "tsconnector.error.moveremotepoint", "Los equipos remotos no se pueden mover de TimingPoint" },
+                { "tsconnector.error.movepoint.isrewind", "Un equipo en rewind no se puede mover de TimingPoint" },
 
                 { "tsconnector.csv.enable", "Exportación a CSV habilitada" },
                 { "tsconnector.csv.disable", "Exportación a CSV deshabilitada" },

@@ -23,6 +23,7 @@ as the body of POST /stub/command on the same address and port:
   temp NAME DEGREES         a temperature: cpu, rfid, battery (tsrex: cpu, battery)
   battery LEVEL CHARGING    the battery level and whether it charges (0 or 1)
   antenna NUMBER ON         an antenna on (1) or off (0) (firmware)
+  sync ON                   the reader's own clock synced (1) or not (0), as its status tells
 
 Start: python3 stubs/devices/device.py --kind firmware|tsrex [--host H] [--port P] [--name N]
 """
@@ -105,6 +106,9 @@ class Device:
                 self.antennas[words[1]] = words[2] == "1"
                 antennas = dict(self.antennas)
             self.set_status(keys["antenna"], ANTENNAS, antennas)
+        elif words[0] == "sync" and len(words) == 2:
+            with self.lock:
+                self.is_sync = words[1] == "1"
         elif words[0].isdigit() and len(words) in (2, 3):
             self.add_read(int(words[0]), int(words[1]), int(words[2]) if len(words) == 3 else 1)
         else:

@@ -2,7 +2,7 @@
  * Replays the reads a local reader holds for a device. Execute records a rewind start, then runs a
  * background task that asks the reader for pages until no continuation token is returned. Each
  * read is converted to a TagReadTsModel, adjusted by the rewind filter and handed to
- * TagReadRewindedOfDeviceAction. The end is recorded as END_OF_REWIND, or as UNEXPECTED_ERROR on
+ * TagReadRewindedOfDeviceAction. The end is recorded as Ok, or as Fail on
  * any exception.
  */
 using System;
@@ -67,7 +67,7 @@ namespace CYSAREX.Connector.Actions.Device
                         else
                         {
                             // This exception is thrown inside the task, so the catch below records
-                            // UNEXPECTED_ERROR and the caller never sees it.
+                            // Fail and the caller never sees it.
                             throw new Exception("Unsupported DeviceType");
                         }
 
