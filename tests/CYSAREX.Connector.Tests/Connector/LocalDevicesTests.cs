@@ -172,6 +172,7 @@ namespace CYSAREX.Connector.Tests.Connector
             var move = Post("point/move", "id", firmware.Id.ToString(), "srcTimingPointId", timingPoint.Id.ToString(), "destTimingPointId", selected.Id.ToString());
             Assert.Equal(HttpStatusCode.BadRequest, move.StatusCode);
             Assert.Equal(MultilangHelper.GetValue("tsconnector.error.movepoint.isrewind"), Message(move));
+            Assert.DoesNotContain("Resource not found", Message(move));
 
             Assert.Equal(HttpStatusCode.OK, Post("point/rewindclose", "id", firmware.Id.ToString()).StatusCode);
             Assert.False(firmware.IsRewind);
