@@ -1,7 +1,7 @@
 -- Seed rows of the SQL Server stand-in (tds_server.py): one race for the exporters to open, run once
 -- after schema.sql when a database file is created. Same sections as schema.sql. Change the rows
 -- here (then delete the data folder) or in the .sqlite files to try another race; the tests in
--- tests/CYSAREX.Connector.Tests/Exporters/SqlDatabaseTests.cs expect these rows.
+-- tests/CYSAREX.Connector.Tests/Connector/ExportersTests.cs expect these rows.
 
 -- database: RtSys
 -- RecentRaces is a comma-separated list of race ids, most recent first; the first is the current race.
