@@ -62,10 +62,10 @@ namespace CYSAREX.Connector.Tests.Utils
         [Fact]
         public void MultilangHelperOffersSupportedLanguagesAndMarksUnknownKeys()
         {
-            if (!MultilangHelper.GetSupportedLanguages().Contains(new English().Language))
-                MultilangHelper.AddSupportedLanguage(new English());
-            if (!MultilangHelper.GetSupportedLanguages().Contains(new Spanish().Language))
-                MultilangHelper.AddSupportedLanguage(new Spanish());
+            // The started connector adds the languages itself, so the list is left empty again.
+            MultilangHelper.ClearSupportedLanguage();
+            MultilangHelper.AddSupportedLanguage(new English());
+            MultilangHelper.AddSupportedLanguage(new Spanish());
 
             Assert.Throws<Exception>(() => MultilangHelper.AddSupportedLanguage(new English()));
             Assert.Throws<Exception>(() => MultilangHelper.SetCurrentLanguage("xx"));
@@ -73,6 +73,7 @@ namespace CYSAREX.Connector.Tests.Utils
             MultilangHelper.SetCurrentLanguage(new Spanish().Language);
             Assert.Equal(new Spanish().GetLanguage()["tsconnector.literal.filtertypetwo"], MultilangHelper.GetValue("tsconnector.literal.filtertypetwo"));
             Assert.Equal("[Resource not found 'tests.unknown']", MultilangHelper.GetValue("tests.unknown"));
+            MultilangHelper.ClearSupportedLanguage();
         }
     }
 }
