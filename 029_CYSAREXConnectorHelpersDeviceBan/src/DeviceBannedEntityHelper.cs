@@ -17,7 +17,7 @@ namespace CYSAREX.Connector.Helpers.DeviceBannedEntity
             var bannedDevicesManager = DeviceBannedManagerFactory.GetManager();
             // A null entity or timing point info throws here, after the manager has already been
             // fetched.
-            return bannedDevicesManager.IsIgnored(entity.Name, entity.OriginalTimingPointInfo.Name, entity.Id);
+            return bannedDevicesManager.IsIgnored(entity.Name, entity.OriginalTimingPointInfo.Name, entity.DeviceInfo.UniqueId.Value);
         }
 
         public static bool IsDeviceIgnored(this DeviceStatusItem entity)
