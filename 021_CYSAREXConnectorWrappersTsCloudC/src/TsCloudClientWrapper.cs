@@ -81,12 +81,11 @@ namespace CYSAREX.Connector.Wrappers.TsCloudClient
 
                     if (IsAuthenticated)
                     {
-                        // Uses the value _connectionId holds at this tick; a connection removed
-                        // meanwhile (this wrapper disposed) has nothing to complete.
+                        // Uses the value _connectionId holds at this tick.
                         ConnectionManagerFactory
                             .GetManager()
                             .GetConnection(_connectionId)
-                            ?.HandShakeComplete();
+                            .HandShakeComplete();
 
                         // Stops the retry loop after the first success. A later token loss through
                         // ClearAuthFunc does not restart it here.

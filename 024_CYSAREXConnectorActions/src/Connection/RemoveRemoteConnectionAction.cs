@@ -26,7 +26,7 @@ namespace CYSAREX.Connector.Actions.Connection
 
             var removables = new List<Guid>();
 
-            // A CLOUD_CONTROLLER timing point is kept while any local device is on it. For
+            // A Zenvovik timing point is kept while any local device is on it. For
             // example, with two such points and a local device on one, only the other is removed.
             timingpointProvider.GetTimingPointsByFilter(x => x.Type == Providers.TimingPoint.TimingPointEntity.TimingPointType.Zenvovik).ToList().ForEach((timingpoint) =>
             {

@@ -2,8 +2,8 @@
  * Replays a device's stored tag reads from Azure Table Storage. Execute records a rewind start and
  * returns at once, while a thread-pool task pages through the query with a continuation token.
  * Each read is adjusted and handed to TagReadRewindedOfDeviceAction, which counts it and queues it
- * as REWINDED. The rewind end is recorded as END_OF_REWIND after the last page, or as
- * UNEXPECTED_ERROR if any page throws.
+ * as Rewinded. The rewind end is recorded as Ok after the last page, or as Fail if any page
+ * throws.
  */
 using System;
 using System.Threading.Tasks;

@@ -1,5 +1,5 @@
 /*
- * Queues one live tag read in COMMON mode together with its pointer. Reads are dropped when the
+ * Queues one live tag read in OnLive mode together with its pointer. Reads are dropped when the
  * device is null or paused.
  */
 using CYSAREX.Connector.Providers.Managers.TagReadReceivedQueue;

@@ -1,6 +1,6 @@
 /*
  * Takes one replayed read, adds it to the device's rewind counter and puts it on the received-read
- * queue in REWINDED mode. Reads whose device is null are dropped.
+ * queue in Rewinded mode. Reads whose device is null are dropped.
  */
 using CYSAREX.Connector.Providers;
 using CYSAREX.Connector.Providers.Managers.TagReadReceivedQueue;

@@ -1,6 +1,6 @@
 /*
  * Opens the current race for the race software. It reads the race id and name and stores them as
- * the current race. It then creates a Machine timing point for each timing point name the race
+ * the current race. It then creates a RaceTec timing point for each timing point name the race
  * reports, and only after that opens the chips-time wrapper. A timing point whose name already
  * exists is skipped. Any other ActionException stops the loop and propagates, so the wrapper is
  * then left unopened.
