@@ -32,8 +32,10 @@ namespace CYSAREX.Connector.WebServer.Pipelines.Gzip
                 !Settings.MimeTypes.Any(x => x.Equals(response.ContentType.Split(';')[0].Trim(), StringComparison.OrdinalIgnoreCase)))
                 return;
 
-            // The body is written once into memory to learn its size; it is then sent from there.
-            // A view comes wrapped in a response that renders only in PreExecute, so run that first.
+            // The body is written once into memory to learn its size; it is then sent from there,
+            // by a plain response that replaces this one. A view comes wrapped in a response that
+            // renders only in PreExecute, so run that first; the plain response has nothing left
+            // to render.
             response.PreExecute(context).Wait();
 
             byte[] body;
@@ -45,7 +47,7 @@ namespace CYSAREX.Connector.WebServer.Pipelines.Gzip
 
             if (body.Length < Settings.MinimumBytes)
             {
-                response.Contents = s => s.Write(body, 0, body.Length);
+                context.Response = Sent(response, body);
                 return;
             }
 
@@ -60,7 +62,22 @@ namespace CYSAREX.Connector.WebServer.Pipelines.Gzip
             response.Headers["Content-Encoding"] = "gzip";
             if (response.Headers.ContainsKey("Content-Length"))
                 response.Headers["Content-Length"] = compressed.Length.ToString();
-            response.Contents = s => s.Write(compressed, 0, compressed.Length);
+            context.Response = Sent(response, compressed);
+        }
+
+        private static Response Sent(Response response, byte[] body)
+        {
+            var sent = new Response
+            {
+                StatusCode = response.StatusCode,
+                ReasonPhrase = response.ReasonPhrase,
+                ContentType = response.ContentType,
+                Headers = response.Headers,
+                Contents = s => s.Write(body, 0, body.Length)
+            };
+            foreach (var cookie in response.Cookies)
+                sent.Cookies.Add(cookie);
+            return sent;
         }
     }
 }
