@@ -1,10 +1,10 @@
 /*
  * Keeps one connection to the cloud service through the v1Client. The constructor starts a
- * one-second loop that calls Authorize until a token is stored. It then marks the connection's
- * handshake complete and stops itself. Authorize also rebuilds the tag-read sequence manager,
- * which Start's 200 ms poll needs before it asks for tag reads. Poll and request results are not
- * returned; they are raised as TsCloudEvents tagged with the id from SetConnectionId, so that id
- * should be set before authorization succeeds.
+ * one-second loop that calls Authorize until a token is stored, or until Dispose ends it. It then
+ * marks the connection's handshake complete and stops itself. Authorize also rebuilds the
+ * tag-read sequence manager, which Start's 200 ms poll needs before it asks for tag reads. Poll and
+ * request results are not returned; they are raised as TsCloudEvents tagged with the id from
+ * SetConnectionId, so that id should be set before authorization succeeds.
  */
 using System;
 using System.Collections.Generic;
@@ -41,6 +41,10 @@ namespace CYSAREX.Connector.Wrappers.TsCloudClient
         private CachedSequenceManager _tagReadSequenceManager;
         private IDisposable _taskDisposable;
         /// <summary>
+        /// The login loop, ended by its own first success or by Dispose.
+        /// </summary>
+        private IDisposable _loginDisposable;
+        /// <summary>
         /// Set while a poll tick's body runs; a tick that arrives in that time does nothing.
         /// </summary>
         private bool _running;
@@ -61,10 +65,8 @@ namespace CYSAREX.Connector.Wrappers.TsCloudClient
             IsAuthenticatedFunc = () => IsAuthenticated;
             ClearAuthFunc = () => _token = string.Empty;
 
-            // Declared before it is assigned so that the callback can dispose its own
-            // subscription.
-            IDisposable login = null;
-            login = Observable
+            // Kept in a field so that the callback and Dispose can end the subscription.
+            _loginDisposable = Observable
                 .Interval(TimeSpan.FromSeconds(1))
                 .Subscribe(l =>
                 {
@@ -89,15 +91,17 @@ namespace CYSAREX.Connector.Wrappers.TsCloudClient
 
                         // Stops the retry loop after the first success. A later token loss through
                         // ClearAuthFunc does not restart it here.
-                        login?.Dispose();
+                        _loginDisposable?.Dispose();
                     }
                 });
         }
 
         public void Dispose()
         {
-            // Only the poll timer is stopped here; the login loop ends itself after authorization.
+            // Stops the poll timer and the login loop, which would otherwise go on for a removed
+            // connection.
             _taskDisposable?.Dispose();
+            _loginDisposable?.Dispose();
         }
 
         public string Host => _client.BaseUrl;

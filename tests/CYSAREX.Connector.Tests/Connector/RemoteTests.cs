@@ -71,7 +71,7 @@ namespace CYSAREX.Connector.Tests.Connector
         }
 
         [Fact]
-        public void ConnectWithoutLoginDoesNotSignIn()
+        public void ConnectWithoutLoginDoesNotSignInUntilLoginAndConnectAgain()
         {
             ZenvovikConfigurationManagerFactory.GetManager().SetConfiguration(new ZenvovikConfigurationEntity());
             Control($"device DEMO-HALF {_uniqueId} Reader-{_uniqueId:N} 1 {_point}");
@@ -79,8 +79,18 @@ namespace CYSAREX.Connector.Tests.Connector
             Assert.Equal(HttpStatusCode.OK, Post("api/internalsv1/remote/connect", "race", "DEMO-HALF").StatusCode);
 
             Thread.Sleep(2500);
-            Assert.False(TsCloudClientWrapperFactory.GetWrapper().IsAuthenticated);
+            var first = TsCloudClientWrapperFactory.GetWrapper();
+            Assert.False(first.IsAuthenticated);
             Assert.Null(Device());
+
+            // The first wrapper's login loop ends with the disconnect; left running, it would sign
+            // in and complete the handshake of its removed connection, which ends the program.
+            Assert.Equal(HttpStatusCode.OK, Post("api/internalsv1/remote/disconnect").StatusCode);
+            Connect();
+            Thread.Sleep(2500);
+            Assert.Equal(HttpStatusCode.OK, _http.GetAsync("api/internalsv1/remote/Config").Result.StatusCode);
+            Assert.True(TsCloudClientWrapperFactory.GetWrapper().IsAuthenticated);
+            Assert.False(first.IsAuthenticated);
         }
 
         [Fact]
