@@ -1,7 +1,7 @@
 /*
  * The update engine as the program's start sets it, against the deploy server stand-in
  * (stubs/deploy, offering version 1.18.11 at connector.deployserver.url): an update is offered
- * only for a newer version, and update/confirm downloads the package with progress.
+ * only for a newer version, and update/confirm downloads the package with progress and unpacks it.
  */
 using System;
 using System.Collections.Concurrent;
@@ -49,14 +49,17 @@ namespace CYSAREX.Connector.Tests.Connector
         }
 
         [Fact]
-        public void ConfirmDownloadsThePackageWithProgress()
+        public void ConfirmDownloadsThePackageWithProgressAndUnpacksItBesideTheProgram()
         {
             var package = Path.Combine(TsConnectorParameters.BaseFolder, "TSConnector.zip");
+            var unpacked = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "README.txt");
             File.Delete(package);
+            File.Delete(unpacked);
 
             Assert.Equal(HttpStatusCode.OK, _http.PostAsync("api/internalsv1/update/confirm", null).Result.StatusCode);
 
             Assert.Equal(File.ReadAllBytes("../../../../../stubs/deploy/release/TSConnector.zip"), File.ReadAllBytes(package));
+            Assert.Contains("version 1.18.11", File.ReadAllText(unpacked));
             var messages = _display.Where(x => x.Contains("\"ContentType\":3")).ToList();
             Assert.Contains("\"ContentType\":32,\"Content\":100", messages[messages.Count - 2]);
             Assert.Contains("\"ContentType\":33", messages.Last());
