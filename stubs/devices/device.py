@@ -24,6 +24,8 @@ as the body of POST /stub/command on the same address and port:
   battery LEVEL CHARGING    the battery level and whether it charges (0 or 1)
   antenna NUMBER ON         an antenna on (1) or off (0) (firmware)
   sync ON                   the reader's own clock synced (1) or not (0), as its status tells
+  syncrequest               the reader asks for the connector's time: its status tells so until
+                            the next sync force arrives (firmware)
 
 Start: python3 stubs/devices/device.py --kind firmware|tsrex [--host H] [--port P] [--name N]
 """
@@ -91,6 +93,7 @@ class Device:
         self.status = {}       # key -> StatusItem dict
         self.antennas = {}
         self.is_sync = False
+        self.sync_requested = False
 
     def command(self, line):
         words = line.split()
@@ -109,6 +112,9 @@ class Device:
         elif words[0] == "sync" and len(words) == 2:
             with self.lock:
                 self.is_sync = words[1] == "1"
+        elif words[0] == "syncrequest" and len(words) == 1 and "syncforce" in self.spec["paths"]:
+            with self.lock:
+                self.sync_requested = True
         elif words[0].isdigit() and len(words) in (2, 3):
             self.add_read(int(words[0]), int(words[1]), int(words[2]) if len(words) == 3 else 1)
         else:
@@ -209,7 +215,7 @@ def make_handler(device):
                 return self.reply(200, [{"Pointer": skip + i + 1, "TagRead": read} for i, read in enumerate(page)])
             if url.path == paths["status"]:
                 with device.lock:
-                    return self.reply(200, {"IsSync": device.is_sync, "IsTsConnectorSyncRequested": False,
+                    return self.reply(200, {"IsSync": device.is_sync, "IsTsConnectorSyncRequested": device.sync_requested,
                                             "Status": dict(device.status),
                                             "Moment": utc_text(datetime.now(timezone.utc))})
             session = query.get("continuationToken", [None])[0]
@@ -254,6 +260,7 @@ def make_handler(device):
                     clock.isoformat(), (clock - datetime.now(timezone.utc)).total_seconds()), flush=True)
                 with device.lock:
                     device.is_sync = True
+                    device.sync_requested = False
                 return self.reply(204)
             with device.lock:
                 ntp_port = device.tokens[query["token"][0]]

@@ -151,6 +151,21 @@ namespace CYSAREX.Connector.Tests.Connector
         }
 
         [Fact]
+        public void FirmwareThatAsksForTheTimeIsSyncedByASyncForce()
+        {
+            var firmware = AddPoint(Firmware, AddTimingPoint());
+            ConnectorFixture.WaitUntil(() => firmware.IsSync, "firmware synced at login");
+            var lastSync = firmware.LastSync;
+
+            Command(Firmware, "syncrequest");
+
+            // The stand-in tells of the request until a sync force arrives.
+            var token = (string)JObject.Parse(Readers.GetStringAsync($"http://{Firmware}/api/v1/TsConnectorAccess?systemUser=test").Result)["Token"];
+            ConnectorFixture.WaitUntil(() => firmware.LastSync > lastSync && !(bool)JObject.Parse(
+                Readers.GetStringAsync($"http://{Firmware}/api/v1/Status?token={token}").Result)["IsTsConnectorSyncRequested"], "firmware synced by a sync force");
+        }
+
+        [Fact]
         public void RewindPagesTheReaderUntilItEndsOk()
         {
             var timingPoint = AddTimingPoint();
