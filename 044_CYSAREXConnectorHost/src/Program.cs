@@ -10,13 +10,14 @@ using System.Threading;
 using CYSAREX.Connector.Events;
 using CYSAREX.Connector.Parameters;
 using CYSAREX.Connector.Wrappers.UpdateEngine;
-using log4net;
+using CYSAREX.Logger.Core.Log4netWrapper;
 using log4net.Config;
 
 namespace CYSAREX.Connector.Host
 {
     public static class Program
     {
+        private static readonly ILogger Logger = LoggerFactory.CreateLogger(typeof(Program));
         private static readonly ManualResetEvent QuitConfirmed = new ManualResetEvent(false);
 
         public static int Main(string[] args)
@@ -42,7 +43,7 @@ namespace CYSAREX.Connector.Host
             }
             catch (Exception e)
             {
-                LogManager.GetLogger(typeof(Program)).Error("Update check failed", e);
+                Logger.Error("Update check failed", e);
             }
 
             QuitConfirmed.WaitOne();

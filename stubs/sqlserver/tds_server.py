@@ -6,8 +6,9 @@ login (Database/Initial Catalog of the connection string) is the file <data>/<na
 created from schema.sql and seed.sql beside this script when missing. A login naming any other database
 is refused with errors 4060 and 18456, so the login fails (SqlClient counts 4060 as transient and tries
 once more after its ConnectRetryInterval, 10 s, as against SQL Server). No encryption (PRELOGIN answers
-"not supported"); any SQL login and password is accepted. Requests: PRELOGIN, LOGIN7, SQL batches and
-attention; the code sends no RPC (it has no parameterized commands).
+"not supported"); any SQL login and password is accepted. Requests: PRELOGIN, LOGIN7, SQL batches,
+attention, and RPC calls of sp_executesql, as SqlClient sends a command with parameters: NVARCHAR and
+integer values, bound to SQLite by their names (@chip).
 
 Batches run as they come, except `convert(Datetime, '<text>', 103)`, which is replaced by the value SQL
 Server would store: the date read in style 103 (day before month; a string starting with a four-digit
@@ -224,6 +225,8 @@ class Session(socketserver.BaseRequestHandler):
                         break
                 elif kind == 0x01 and self.con is not None:
                     self.batch(payload)
+                elif kind == 0x03 and self.con is not None:
+                    self.rpc(payload)
                 elif kind == 0x06:
                     self.send(done(0x20))
                 else:
@@ -269,11 +272,36 @@ class Session(socketserver.BaseRequestHandler):
         return True
 
     def batch(self, p):
-        sql = p[struct.unpack_from('<I', p, 0)[0]:].decode('utf-16-le')  # after ALL_HEADERS
-        print('batch: %s' % sql, flush=True)
+        self.run(p[struct.unpack_from('<I', p, 0)[0]:].decode('utf-16-le'))  # after ALL_HEADERS
+
+    def rpc(self, p):
+        """sp_executesql (procedure id 10): the statement, its declarations, then the values by name."""
+        at = struct.unpack_from('<I', p, 0)[0]
+        if struct.unpack_from('<HH', p, at) != (0xFFFF, 10):
+            return self.send(error(2812, 'Only sp_executesql is supported.') + done(0x02))
+        at += 6  # procedure id and option flags
+        values = []
+        while at < len(p):
+            name = p[at + 1:at + 1 + p[at] * 2].decode('utf-16-le')
+            at += 2 + p[at] * 2  # name and status flags
+            kind = p[at]
+            if kind == 0xE7:  # NVARCHAR: max length, collation, then its length and characters
+                length = struct.unpack_from('<H', p, at + 8)[0]
+                value = None if length == 0xFFFF else p[at + 10:at + 10 + length].decode('utf-16-le')
+                at += 10 + (0 if value is None else length)
+            elif kind == 0x26:  # INTN: max length, then its length and value
+                value = int.from_bytes(p[at + 3:at + 3 + p[at + 2]], 'little', signed=True) if p[at + 2] else None
+                at += 3 + p[at + 2]
+            else:
+                return self.send(error(8016, 'Parameter type 0x%02X is not supported.' % kind) + done(0x02))
+            values.append((name.lstrip('@'), value))
+        self.run(values[0][1], {name: value for name, value in values[2:]})
+
+    def run(self, sql, parameters=()):
+        print('batch: %s %s' % (sql, parameters or ''), flush=True)
         command = COMMANDS.get(sql.split(None, 1)[0].upper() if sql.split() else '', 0)
         try:
-            cursor = self.con.execute(CONVERT_103.sub(lambda m: "'%s'" % convert_103(m.group(1)), sql))
+            cursor = self.con.execute(CONVERT_103.sub(lambda m: "'%s'" % convert_103(m.group(1)), sql), parameters)
             if cursor.description:
                 rows = cursor.fetchall()
                 self.send(result_set(cursor.description, rows) + done(0x10, command, len(rows)))

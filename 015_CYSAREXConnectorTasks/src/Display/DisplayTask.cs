@@ -2,8 +2,8 @@
  * Publishes JSON display messages through AppEvents on a timer and holds back unchanged repeats.
  * Update compares the new serialized content with the last content sent for that message type, and
  * resends identical content only once the last send is more than a minute old. The last sent
- * content for each type is kept in a history. When the app is asked to quit, a Reset message with
- * empty content is published.
+ * content for each type is kept in a history. When the app is asked to quit, an OnQuitRequest
+ * message with empty content is published.
  */
 using System;
 using System.Collections.Generic;
@@ -24,7 +24,7 @@ namespace CYSAREX.Connector.Tasks.Display
 
         /// <summary>
         /// The quit subscription is added per instance and never removed here, so every constructed
-        /// DisplayTask publishes its own Reset on quit.
+        /// DisplayTask publishes its own OnQuitRequest message on quit.
         /// </summary>
         public DisplayTask()
         {

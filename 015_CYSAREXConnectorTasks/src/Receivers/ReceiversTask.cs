@@ -72,8 +72,8 @@ namespace CYSAREX.Connector.Tasks.Receivers
                                 x =>
                                 {
                                     // Rewind reads skip pointer deduplication and only increase
-                                    // the rewind counters; reads in any mode other than Rewind or
-                                    // Normal pass straight through.
+                                    // the rewind counters; reads in any mode other than Rewinded
+                                    // or OnLive pass straight through.
                                     if (x.Mode == TagReadReceivedMode.Rewinded)
                                     {
                                         x.Device.RewindInfo.IncrementProcessedCounter();

@@ -23,7 +23,7 @@ namespace CYSAREX.Connector.Actions.TimingPoint
         public string Name { get; }
 
         /// <summary>
-        /// If no type is given, the point is Local.
+        /// If no type is given, the point is Manual.
         /// </summary>
         public CreateTimingPointActionArgument(string name, TimingPointEntity.TimingPointType type = TimingPointEntity.TimingPointType.Manual)
         {

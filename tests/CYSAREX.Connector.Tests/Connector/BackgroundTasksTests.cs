@@ -63,7 +63,7 @@ namespace CYSAREX.Connector.Tests.Connector
         }
 
         [Fact]
-        public void QuitRequestSendsTheResetMessage()
+        public void QuitRequestSendsTheOnQuitRequestMessage()
         {
             var display = Listen(AppEvents.RaiseQuitRequest, 0);
 

@@ -7,6 +7,8 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -23,8 +25,6 @@ using CYSAREX.Connector.Wrappers.Socket;
 using CYSAREX.Utils.Multilang;
 using Newtonsoft.Json.Linq;
 using Xunit;
-using CronometrarDb = CYSAREX.Connector.Wrappers.Cronometrar.Database.DatabaseHandlerManager;
-using RacetecDb = CYSAREX.Connector.Wrappers.Racetec.Database.DatabaseHandlerManager;
 
 namespace CYSAREX.Connector.Tests.Connector
 {
@@ -114,10 +114,11 @@ namespace CYSAREX.Connector.Tests.Connector
             Assert.All(points, x => Assert.Equal(TimingPointEntity.TimingPointType.RaceTec, x.Type));
 
             AddRead(chip, "Finish");
-            var query = "SELECT ChipTime, TimingPoint, RaceId, AntennaNo, Reader FROM ChipTime WHERE ChipCode = '" + chip + "'";
-            ConnectorFixture.WaitUntil(() => RacetecDb.GetHandler().GetRacetecDb().Select(query).Tables[0].Rows.Count > 0, "the ChipTime row");
+            var query = "SELECT ChipTime, TimingPoint, RaceId, AntennaNo, Reader FROM ChipTime WHERE ChipCode = @chip";
+            var database = "server=127.0.0.1;Database=Racetec;user id=sa;password=any";
+            ConnectorFixture.WaitUntil(() => Rows(database, query, chip).Length > 0, "the ChipTime row");
             Assert.Equal(HttpStatusCode.OK, Post("racetec/Close").StatusCode);
-            Assert.Equal(new object[] { Moment, "Finish", 1, 2, "reader 1" }, RacetecDb.GetHandler().GetRacetecDb().Select(query).Tables[0].Rows[0].ItemArray);
+            Assert.Equal(new object[] { Moment, "Finish", 1, 2, "reader 1" }, Rows(database, query, chip)[0]);
             points.ForEach(x => Post("timingpoint/remove", "guid", x.Id.ToString()));
         }
 
@@ -131,10 +132,10 @@ namespace CYSAREX.Connector.Tests.Connector
             Assert.Equal(HttpStatusCode.OK, Post("cronometrar/Open").StatusCode);
 
             AddRead(chip, "Finish");
-            var query = "SELECT EventId, ImportId, Milliseconds, Time, Date, Antenna, ReadKey, Seen, ReadRawId FROM EventsReadsRaw WHERE TagId = '" + chip + "'";
-            ConnectorFixture.WaitUntil(() => CronometrarDb.GetHandler().GetDb().Select(query).Tables[0].Rows.Count > 0, "the EventsReadsRaw row");
+            var query = "SELECT EventId, ImportId, Milliseconds, Time, Date, Antenna, ReadKey, Seen, ReadRawId FROM EventsReadsRaw WHERE TagId = @chip";
+            ConnectorFixture.WaitUntil(() => Rows(settings[1], query, chip).Length > 0, "the EventsReadsRaw row");
             Assert.Equal(HttpStatusCode.OK, Post("cronometrar/Close").StatusCode);
-            var row = CronometrarDb.GetHandler().GetDb().Select(query).Tables[0].Rows[0].ItemArray;
+            var row = Rows(settings[1], query, chip)[0];
             Assert.Equal(new object[] { 1, "reader 1", 123, "090807", "240305", "02", "Finish", "LS" }, row.Take(8));
             Assert.True(Guid.TryParse((string)row[8], out _));
         }
@@ -175,6 +176,21 @@ namespace CYSAREX.Connector.Tests.Connector
             {
                 Assert.Equal(HttpStatusCode.BadRequest, answer.StatusCode);
                 Assert.Equal(MultilangHelper.GetValue("tsconnector.error.sinacceso"), (string)JObject.Parse(answer.Content.ReadAsStringAsync().Result)["Message"]);
+            }
+        }
+
+        /// <summary>
+        /// The rows a query finds in a database of the SQL Server stand-in, given the chip as @chip.
+        /// </summary>
+        private static object[][] Rows(string connectionString, string query, string chip)
+        {
+            using (var connection = new SqlConnection(connectionString))
+            using (var command = new SqlCommand(query, connection))
+            {
+                command.Parameters.AddWithValue("@chip", chip);
+                var table = new DataTable();
+                new SqlDataAdapter(command).Fill(table);
+                return table.Rows.Cast<DataRow>().Select(x => x.ItemArray).ToArray();
             }
         }
 

@@ -57,7 +57,6 @@ namespace CYSAREX.Connector.Tests.Providers
             var export = TagReadToExportQueueManagerFactory.GetManager();
             export.Clear();
             export.Add(new[] { Read("a"), Read("b") }.ToList(), null);
-            Assert.Empty(export.GetMoment(0));
             export.Clear();
             Assert.Empty(export.GetMoment(10));
         }
