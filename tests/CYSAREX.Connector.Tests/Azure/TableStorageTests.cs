@@ -1,8 +1,8 @@
 /*
  * Tests of the Azure library's table storage part against Azurite: single and bulk writes through
  * a typed table, point reads, queries whole, capped and paged, filters built by QueryComposer, the
- * table-level helpers and an account signature limited to some operations. Each test gets a fresh
- * table, removed afterwards.
+ * table-level helpers and an account signature limited to some operations. Each test gets the
+ * class's table created empty, and removes it afterwards.
  */
 using System;
 using System.Collections.Generic;

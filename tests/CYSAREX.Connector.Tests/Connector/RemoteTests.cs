@@ -106,6 +106,8 @@ namespace CYSAREX.Connector.Tests.Connector
 
                 Assert.True(device.IsRemote);
                 Assert.Equal(TimingPointType.Zenvovik, device.CurrentTimingPointInfo.Type);
+                // The status handler makes the device first and gives it its sensors after.
+                ConnectorFixture.WaitUntil(() => device.DeviceStatusInfo.Temperatures.ContainsKey("cpu"), "sensors received");
                 Assert.Equal(41, device.DeviceStatusInfo.Temperatures["cpu"].Level);
                 ConnectorFixture.WaitUntil(() => device.TagReadStatsInfo.ContadorLecturas == 2, "reads counted");
                 ConnectorFixture.WaitUntil(() => ReadShared(Path.Combine(folder, "reads.csv")).Contains("CHIP-B;"), "reads exported");
