@@ -5,13 +5,8 @@
  * container and folders from the URI path, so the account must come from the host name, and the
  * storage client reads URIs on Azurite's usual ports (10000-10004) as path style, so the blob
  * service listens on 10010. Batches and listing pages hold two items, so paging is exercised.
- * Deletes carry a zero Content-Length: Mono's HttpWebRequest writes the headers of a request
- * without one only once it is already reading the answer, and when the service's 204 is read
- * before that write is seen to end, the request fails although the service has carried it out;
- * the storage client then sends it again 3 s later and gets a 404.
  */
 using System;
-using System.Net;
 using CYSAREX.Azure.Storage;
 using Microsoft.WindowsAzure.Storage;
 using Microsoft.WindowsAzure.Storage.Auth;
@@ -22,14 +17,6 @@ namespace CYSAREX.Connector.Tests.Azure
     {
         private const string Account = "devstoreaccount1";
         private const string Key = "Eby8vdM02xNOcqFlqUwJPLlmEtlCDXJ1OUzFT50uSRZ6IFsuFq2UVErCz4I6tq/K1SZFPTOtr/KBHBeksoGMGw==";
-
-        static AzuriteStorage()
-        {
-            OperationContext.GlobalSendingRequest += (sender, e) =>
-            {
-                if (e.Request.Method == "DELETE") ((HttpWebRequest)e.Request).ContentLength = 0;
-            };
-        }
 
         public static void Configure()
         {
