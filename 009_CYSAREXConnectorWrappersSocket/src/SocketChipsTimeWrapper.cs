@@ -28,8 +28,9 @@ namespace CYSAREX.Connector.Wrappers.Socket
     {
         private System.Net.Sockets.Socket _socketListener;
         /// <summary>
-        /// Open creates this list anew, AcceptCallback adds to it, Export reads it and Close
-        /// empties it, so Close and Export expect Open to have run first.
+        /// Open creates this list anew, AcceptCallback adds to it, Export reads it and drops the
+        /// clients it closed, and Close empties it, so Close and Export expect Open to have run
+        /// first. Each of them holds the list while it uses it.
         /// </summary>
         private List<System.Net.Sockets.Socket> _clientList;
 
@@ -93,14 +94,18 @@ namespace CYSAREX.Connector.Wrappers.Socket
                 false, String.Empty
             );
 
-            // Each client is disconnected without allowing socket reuse, then the listener is
-            // closed, which makes the pending accept fail with ObjectDisposedException.
-            _clientList.ForEach(x =>
+            // Each client is disconnected without allowing socket reuse and closed, then the
+            // listener is closed, which makes the pending accept fail with ObjectDisposedException.
+            lock (_clientList)
             {
-                x.Disconnect(false);
-            });
+                _clientList.ForEach(x =>
+                {
+                    x.Disconnect(false);
+                    x.Close();
+                });
 
-            this._clientList.Clear();
+                this._clientList.Clear();
+            }
             this._socketListener.Close();
         }
 
@@ -169,23 +174,30 @@ namespace CYSAREX.Connector.Wrappers.Socket
                 // '?'.
                 var buffer = new ASCIIEncoding().GetBytes(json);
 
-                _clientList.ForEach(x =>
+                // The list is held while the batch goes out, so a client accepted meanwhile waits
+                // for the next batch instead of changing the list under the loop.
+                lock (_clientList)
                 {
-                    try
+                    _clientList.ForEach(x =>
                     {
-                        // Clients that dropped, or were disconnected after an earlier failed send,
-                        // stay in the list and are skipped here.
-                        if (!x.Connected) { return; }
+                        try
+                        {
+                            // A client that is no longer connected is skipped.
+                            if (!x.Connected) { return; }
 
-                        x.Send(buffer);
-                    }
-                    catch (Exception)
-                    {
-                        // A failed send disconnects only that client, and the others still receive
-                        // the batch.
-                        x.Disconnect(false);
-                    }
-                });
+                            x.Send(buffer);
+                        }
+                        catch (Exception)
+                        {
+                            // A failed send disconnects and closes only that client, and the others
+                            // still receive the batch.
+                            x.Disconnect(false);
+                            x.Close();
+                        }
+                    });
+                    // Clients closed after a failed send leave the list.
+                    _clientList.RemoveAll(x => !x.Connected);
+                }
             }, SessionUserInfo.SocketUse);
         }
 
@@ -198,7 +210,10 @@ namespace CYSAREX.Connector.Wrappers.Socket
                 // raises on a closed listener is ignored below.
                 var client = listener.EndAccept(ar); //Si no se produce una excepcion -> conexion correcta.
 
-                _clientList.Add(client);
+                lock (_clientList)
+                {
+                    _clientList.Add(client);
+                }
             }
             catch (ObjectDisposedException){ }
             catch (Exception e)

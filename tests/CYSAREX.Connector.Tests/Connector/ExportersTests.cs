@@ -1,9 +1,9 @@
 /*
  * The exporters of the started connector, driven through their web routes: reads added to the export
- * queue reach the CSV file, a socket client, the Copernico stand-in (127.0.0.1:8095, which appends
- * to /tmp/copernico-reads.jsonl) and the Racetec and Cronometrar databases of the SQL Server
- * stand-in (127.0.0.1:1433, seed race 1); a closed exporter gets nothing; a busy port, a relative
- * URL and an unreachable database are refused.
+ * queue reach the CSV file, a socket client (each read once, also while another client connects),
+ * the Copernico stand-in (127.0.0.1:8095, which appends to /tmp/copernico-reads.jsonl) and the
+ * Racetec and Cronometrar databases of the SQL Server stand-in (127.0.0.1:1433, seed race 1); a
+ * closed exporter gets nothing; a busy port, a relative URL and an unreachable database are refused.
  */
 using System;
 using System.Collections.Generic;
@@ -16,6 +16,7 @@ using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using CYSAREX.Connector.Models;
 using CYSAREX.Connector.Providers.Managers.TagReadToExportQueue;
 using CYSAREX.Connector.Providers.Managers.TimingPoint;
@@ -64,13 +65,8 @@ namespace CYSAREX.Connector.Tests.Connector
         [Fact]
         public void SocketClientGetsEachBatch()
         {
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            var port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            var port = OpenSocketOnAFreePort();
             var chip = NewChip();
-            Assert.Equal(HttpStatusCode.OK, Post("socket/Config", "SocketPort", port.ToString()).StatusCode);
-            Assert.Equal(HttpStatusCode.OK, Post("socket/Open").StatusCode);
 
             using (var client = new TcpClient("127.0.0.1", port))
             {
@@ -84,6 +80,57 @@ namespace CYSAREX.Connector.Tests.Connector
                 Assert.Equal(new object[] { "Finish", 0, 2, "reader 1" }, new object[] { (string)read["TimingPoint"], (int)read["Type"], (int)read["Antenna"], (string)read["Source"] });
             }
             Assert.Equal(HttpStatusCode.OK, Post("socket/Close").StatusCode);
+        }
+
+        [Fact]
+        public void SocketClientGetsEachReadOnceWhileAnotherConnects()
+        {
+            var port = OpenSocketOnAFreePort();
+            var chips = Enumerable.Range(0, 60000).Select(_ => NewChip()).Distinct().ToList();
+            var counts = new Dictionary<string, int>();
+            long watched = 0;
+
+            using (var slow = new TcpClient { ReceiveBufferSize = 1024 })
+            using (var watcher = new TcpClient())
+            {
+                slow.Connect("127.0.0.1", port);
+                watcher.Connect("127.0.0.1", port);
+                var first = NewChip();
+                ConnectorFixture.WaitUntil(() => { AddRead(first, "Finish"); Thread.Sleep(200); return watcher.Available > 0; }, "a batch on the socket");
+                Task.Run(() => { var bytes = new byte[65536]; for (int n; (n = watcher.GetStream().Read(bytes, 0, bytes.Length)) > 0;) Interlocked.Add(ref watched, n); });
+                // More reads than the sockets' buffers hold: the send to the client that does not read
+                // yet waits, and the client after it gets nothing more until then.
+                chips.ForEach(x => AddRead(x, "Finish"));
+                for (long last = -1; last != Interlocked.Read(ref watched); Thread.Sleep(1000))
+                    last = Interlocked.Read(ref watched);
+
+                using (var other = new TcpClient("127.0.0.1", port))
+                {
+                    other.GetStream().CopyToAsync(Stream.Null);
+                    Thread.Sleep(500);
+                    var stream = slow.GetStream();
+                    stream.ReadTimeout = 3000;
+                    var buffer = new byte[65536];
+                    var text = string.Empty;
+                    try
+                    {
+                        for (int n; (n = stream.Read(buffer, 0, buffer.Length)) > 0;)
+                        {
+                            var messages = (text + Encoding.ASCII.GetString(buffer, 0, n)).Split('\r');
+                            text = messages.Last();
+                            foreach (var chip in messages.Take(messages.Length - 1).SelectMany(JArray.Parse).Select(x => (string)x["Chip"]))
+                                counts[chip] = counts.TryGetValue(chip, out var count) ? count + 1 : 1;
+                        }
+                    }
+                    catch (IOException)
+                    {
+                        // Nothing more came for 3 s.
+                    }
+                }
+            }
+            Assert.Equal(HttpStatusCode.OK, Post("socket/Close").StatusCode);
+
+            Assert.All(chips, x => Assert.Equal(1, counts.TryGetValue(x, out var count) ? count : 0));
         }
 
         [Fact]
@@ -192,6 +239,20 @@ namespace CYSAREX.Connector.Tests.Connector
                 new SqlDataAdapter(command).Fill(table);
                 return table.Rows.Cast<DataRow>().Select(x => x.ItemArray).ToArray();
             }
+        }
+
+        /// <summary>
+        /// Opens the socket exporter on a port no listener holds, and gives that port.
+        /// </summary>
+        private int OpenSocketOnAFreePort()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            var port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            Assert.Equal(HttpStatusCode.OK, Post("socket/Config", "SocketPort", port.ToString()).StatusCode);
+            Assert.Equal(HttpStatusCode.OK, Post("socket/Open").StatusCode);
+            return port;
         }
 
         private static string NewChip() => Chips.Next(100000000, 999999999).ToString();
