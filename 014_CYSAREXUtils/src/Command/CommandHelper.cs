@@ -29,7 +29,7 @@ namespace CYSAREX.Utils.Command
         {
             LoadConfiguration();
 
-            var processo = new System.Diagnostics.Process()
+            using var processo = new System.Diagnostics.Process()
             {
                 StartInfo =
                 {
@@ -45,11 +45,14 @@ namespace CYSAREX.Utils.Command
             };
 
             processo.Start();
+            // Standard error is read while standard output is, so a command that fills one pipe
+            // does not wait on a reader held up by the other.
+            var errorRetorno = processo.StandardError.ReadToEndAsync();
 
             processo.WaitForExit(limit);
 
             var infoRetorno = processo.StandardOutput.ReadToEnd();
-            error = processo.StandardError.ReadToEnd();
+            error = errorRetorno.Result;
 
             return infoRetorno;
         }
@@ -61,7 +64,7 @@ namespace CYSAREX.Utils.Command
 
         public static void Exec(string command, out string error, int limit = 0)
         {
-            Execute(command, out error, 0);
+            Execute(command, out error, limit);
         }
 
         public static string ExecWithOutput(string command, int limit = 0)
@@ -72,7 +75,7 @@ namespace CYSAREX.Utils.Command
 
         public static string ExecWithOutput(string command, out string error, int limit = 0)
         {
-            var result = Execute(command, out error, 0);
+            var result = Execute(command, out error, limit);
             return result;
         }
     }

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using CYSAREX.Connector.Langs;
+using CYSAREX.Utils.Command;
 using CYSAREX.Utils.Config;
 using CYSAREX.Utils.Cypher;
 using CYSAREX.Utils.Multilang;
@@ -44,6 +46,15 @@ namespace CYSAREX.Connector.Tests.Utils
             Assert.Equal(new long[] { 7, 1 }, manager.GetSequencesRank());
             Assert.True(manager.ContainsValue(9));
             Assert.False(manager.ContainsValue(10));
+        }
+
+        [Fact]
+        public void CommandFillingStandardErrorEnds()
+        {
+            var run = Task.Run(() => CommandHelper.ExecWithOutput("head -c 200000 /dev/zero >&2; echo done", out var error) + error.Length);
+
+            Assert.True(run.Wait(20000), "the command ends");
+            Assert.Equal("done\n200000", run.Result);
         }
 
         [Fact]
