@@ -18,7 +18,10 @@ namespace CYSAREX.Utils.Sequencer
 
         public List<Sequence> GetSequencesAsReadOnly()
         {
-            return _sequences.Select(x => new Sequence(x.Start) { End = x.End }).ToList();
+            lock (_locker)
+            {
+                return _sequences.Select(x => new Sequence(x.Start) { End = x.End }).ToList();
+            }
         }
 
         public List<long> GetSequencesRank()
@@ -65,23 +68,26 @@ namespace CYSAREX.Utils.Sequencer
 
         public void AddValue(long value)
         {
-            // não adiciona já existe
-            if (SearchSequenceWithValue(value) != null)
+            lock (_locker)
             {
-                return;
-            }
+                // não adiciona já existe
+                if (SearchSequenceWithValue(value) != null)
+                {
+                    return;
+                }
 
-            var sequence = SearchSequenceWithInterval(value);
-            if (sequence == null)
-            {
-                CreateSequence(value);
-            }
-            else
-            {
-                AddValueToSequence(sequence, value);
-            }
+                var sequence = SearchSequenceWithInterval(value);
+                if (sequence == null)
+                {
+                    CreateSequence(value);
+                }
+                else
+                {
+                    AddValueToSequence(sequence, value);
+                }
 
-            Reorder();
+                Reorder();
+            }
         }
 
         public bool ContainsValue(long value)
@@ -111,21 +117,24 @@ namespace CYSAREX.Utils.Sequencer
 
         internal void AddValueToSequence(Sequence sequence, long value)
         {
-            if (sequence.Start == value + _interval)
+            lock (_locker)
             {
-                sequence.Start = value;
-            }
-            else if (sequence.End == value - _interval)
-            {
-                sequence.End = value;
+                if (sequence.Start == value + _interval)
+                {
+                    sequence.Start = value;
+                }
+                else if (sequence.End == value - _interval)
+                {
+                    sequence.End = value;
+                }
             }
         }
 
         internal void CreateSequence(long value)
         {
-            var index = _sequences.FindIndex(x => x.Start > value);
             lock (_locker)
             {
+                var index = _sequences.FindIndex(x => x.Start > value);
                 _sequences.Insert(index == -1 ? _sequences.Count : index, new Sequence(value));
             }
         }

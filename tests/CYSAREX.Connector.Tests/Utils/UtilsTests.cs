@@ -49,6 +49,19 @@ namespace CYSAREX.Connector.Tests.Utils
         }
 
         [Fact]
+        public void SequencerKeepsEachValueAddedFromSeveralThreads()
+        {
+            var manager = new SequenceManager();
+            Parallel.For(0, 4, thread =>
+            {
+                for (long value = thread + 1; value <= 12000; value += 4)
+                    manager.AddValue(value);
+            });
+
+            Assert.Equal(new long[] { 12000 }, manager.GetSequencesRank());
+        }
+
+        [Fact]
         public void CommandFillingStandardErrorEnds()
         {
             var run = Task.Run(() => CommandHelper.ExecWithOutput("head -c 200000 /dev/zero >&2; echo done", out var error) + error.Length);
