@@ -170,14 +170,14 @@ namespace CYSAREX.Connector.Helpers.Sequence
 
                         return true;
                     }
+                }
 
-                    // The value directly precedes the next range, so that range's Start moves down
-                    // by one.
-                    if (index < _sequences.Count - 1 && _sequences[index + 1].Start == value + 1)
-                    {
-                        _sequences[index + 1].Start = value;
-                        return true;
-                    }
+                // The value directly precedes the next range, so that range's Start moves down by
+                // one; with the value before every range, the next range is the first.
+                if (index < _sequences.Count - 1 && _sequences[index + 1].Start == value + 1)
+                {
+                    _sequences[index + 1].Start = value;
+                    return true;
                 }
 
                 // The value touches no range and becomes a new one-value range, inserted so the

@@ -24,5 +24,16 @@ namespace CYSAREX.Connector.Tests.Utils
             Assert.True(manager.ContainsValue(5));
             Assert.False(manager.ContainsValue(6));
         }
+
+        [Fact]
+        public void ValuesAddedDownwardsExtendTheFirstRange()
+        {
+            var manager = new CachedSequenceManager();
+            foreach (var value in new long[] { 5, 4, 3 })
+                Assert.True(manager.AddValue(value));
+
+            Assert.Equal(new long[] { 3 }, manager.GetSequencesRank());
+            Assert.Empty(manager.GetSequenceClears());
+        }
     }
 }
