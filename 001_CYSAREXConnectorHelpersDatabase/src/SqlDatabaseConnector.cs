@@ -145,7 +145,11 @@ namespace CYSAREX.Connector.Helpers.Database
             {
                 try
                 {
-                    SqlCommand command = GetCommand(query, connection);
+                    // SCOPE_IDENTITY runs in the insert's own batch, so it gives the identity of
+                    // this insert and not one that a trigger of the table generated.
+                    SqlCommand command = GetCommand(query + ";SELECT @generatedId = SCOPE_IDENTITY();", connection);
+                    SqlParameter identity = command.Parameters.Add("@generatedId", SqlDbType.Int);
+                    identity.Direction = ParameterDirection.Output;
 
                     if (query.Equals(string.Empty))
                     {
@@ -153,12 +157,9 @@ namespace CYSAREX.Connector.Helpers.Database
                     }
                     connection.Open();
                     int returned = command.ExecuteNonQuery();
-                    // Reuses the still-open connection because @@IDENTITY is tied to the session;
-                    // a new connection would not see the insert's identity.
-                    command = GetCommand("SELECT @@IDENTITY;", connection);
-                    // If no identity was generated, the scalar is DBNull, Convert.ToInt32 throws,
+                    // If no identity was generated, the value is DBNull, Convert.ToInt32 throws,
                     // and the catch turns that into a DatabaseQueryException.
-                    generatedId = Convert.ToInt32(command.ExecuteScalar());
+                    generatedId = Convert.ToInt32(identity.Value);
                     connection.Close();
 
                     return returned;
