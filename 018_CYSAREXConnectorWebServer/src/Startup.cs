@@ -60,8 +60,7 @@ namespace CYSAREX.Connector.WebServer
             app.UseWebApi(config);
             #endregion
 
-            // DEBUG
-            Nancy.StaticConfiguration.DisableErrorTraces = false;
+            Nancy.StaticConfiguration.DisableErrorTraces = true;
 
             app.UseNancy();
         }

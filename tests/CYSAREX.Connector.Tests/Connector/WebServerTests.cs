@@ -1,6 +1,6 @@
 /*
- * The web server of the started connector: the dashboard page, the swagger document, languages,
- * timing points and the quit request.
+ * The web server of the started connector: the dashboard page and its error pages, the swagger
+ * document, languages, timing points and the quit request.
  */
 using System;
 using System.Collections.Generic;
@@ -33,6 +33,12 @@ namespace CYSAREX.Connector.Tests.Connector
             Assert.Contains("<section id=\"tsConnector\">", page);
             Assert.Contains("action=\"/api/internalsv1/timingpoint/create\"", page);
             Assert.DoesNotContain("@Model", page);
+        }
+
+        [Fact]
+        public void DashboardErrorPagesCarryNoTrace()
+        {
+            Assert.True(Nancy.StaticConfiguration.DisableErrorTraces);
         }
 
         [Fact]
