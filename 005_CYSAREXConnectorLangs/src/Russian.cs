@@ -200,7 +200,7 @@ namespace CYSAREX.Connector.Langs
                 { "tsconnector.literal.tsrex.tsstatus.undervoltageatvs", "Низкое напряжение питания" },
                 { "tsconnector.literal.tsrex.tsstatus.overcurrentonoutput1", "Избыточный ток на выводе 1" },
                 { "tsconnector.literal.tsrex.tsstatus.overcurrentonoutput2", "Избыточный ток на выводе 2" },
-                { "tsconnector.literal.tsrex.tsstatus.overcurrentonoutput3", "Избыточный ток на выводе 2" },
+                { "tsconnector.literal.tsrex.tsstatus.overcurrentonoutput3", "Избыточный ток на выводе 3" },
                 { "tsconnector.title.movepoint", "Вы хотите переместить устройство из TimingPoint?" },
                 { "tsconnector.error.moveremotepoint", "Удаленные устройства не могут быть перемещены из TimingPoint" },
                 { "tsconnector.error.movepoint.isrewind", "Устройство в режиме rewind не может быть перемещено из TimingPoint" },

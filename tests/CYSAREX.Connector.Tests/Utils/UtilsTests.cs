@@ -99,5 +99,17 @@ namespace CYSAREX.Connector.Tests.Utils
             Assert.Equal("[Resource not found 'tests.unknown']", MultilangHelper.GetValue("tests.unknown"));
             MultilangHelper.ClearSupportedLanguage();
         }
+
+        [Fact]
+        public void LanguagesNameEachDeviceStatusByItsOwnText()
+        {
+            foreach (var values in new ILanguage[] { new English(), new Spanish(), new French(), new Portuguese(), new Polish(), new Russian() }.Select(x => x.GetLanguage()))
+            {
+                for (var output = 1; output <= 3; output++)
+                    Assert.EndsWith(output.ToString(), values["tsconnector.literal.tsrex.tsstatus.overcurrentonoutput" + output]);
+                Assert.NotEqual(values["tsconnector.title.movepoint"], values["tsconnector.literal.tsrex.tsstatus.shutdown"]);
+                Assert.NotEqual(values["tsconnector.error.moveremotepoint"], values["tsconnector.literal.tsrex.tsstatus.ok"]);
+            }
+        }
     }
 }
