@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 namespace CYSAREX.Utils.Multiplatform
 {
@@ -21,7 +22,7 @@ namespace CYSAREX.Utils.Multiplatform
                 {
                     _PLATAFORM = Plataform.Windows;
                 }
-                else if (Environment.OSVersion.Platform == PlatformID.MacOSX)
+                else if (Environment.OSVersion.Platform == PlatformID.MacOSX || RuntimeInformation.IsOSPlatform(OSPlatform.OSX))
                 {
                     _PLATAFORM = Plataform.Mac;
                 }
