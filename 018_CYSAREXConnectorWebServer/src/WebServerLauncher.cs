@@ -39,6 +39,7 @@ namespace CYSAREX.Connector.WebServer
             {
                 Logger.Error(ex.Message, ex);
                 GC.Collect();
+                throw;
             }
         }
 

@@ -10,11 +10,11 @@ namespace CYSAREX.Utils.Cypher
         public static string Encrypt<T>(string value, string password, string salt) where T : SymmetricAlgorithm, new()
         {
             var vectorBytes = Encoding.Unicode.GetBytes(salt);
-            var saltBytes = new Rfc2898DeriveBytes(password, vectorBytes);
-            var symmetricKey = new T();
+            using var saltBytes = new Rfc2898DeriveBytes(password, vectorBytes);
+            using var symmetricKey = new T();
             var keyBytes = saltBytes.GetBytes(symmetricKey.KeySize >> 3);
             var initVectorBytes = saltBytes.GetBytes(symmetricKey.BlockSize >> 3);
-            var encryptor = symmetricKey.CreateEncryptor(keyBytes, initVectorBytes);
+            using var encryptor = symmetricKey.CreateEncryptor(keyBytes, initVectorBytes);
 
             using (var memoryStream = new MemoryStream())
             {
@@ -32,11 +32,11 @@ namespace CYSAREX.Utils.Cypher
         public static string Decrypt<T>(string text, string password, string salt) where T : SymmetricAlgorithm, new()
         {
             var vectorBytes = Encoding.Unicode.GetBytes(salt);
-            var saltBytes = new Rfc2898DeriveBytes(password, vectorBytes);
-            var symmetricKey = new T();
+            using var saltBytes = new Rfc2898DeriveBytes(password, vectorBytes);
+            using var symmetricKey = new T();
             var keyBytes = saltBytes.GetBytes(symmetricKey.KeySize >> 3);
             var initVectorBytes = saltBytes.GetBytes(symmetricKey.BlockSize >> 3);
-            var decryptor = symmetricKey.CreateDecryptor(keyBytes, initVectorBytes);
+            using var decryptor = symmetricKey.CreateDecryptor(keyBytes, initVectorBytes);
 
             using (var memoryStream = new MemoryStream(Convert.FromBase64String(text)))
             {

@@ -28,11 +28,10 @@ namespace CYSAREX.Connector.WebServer.EndPoints.internals.v1
         {
             try
             {
-                // An empty form throws instead of returning, so the catch below logs it and
-                // answers 409, while a later missing email or password returns 400 with the same
+                // An empty form, like a missing email or password, returns 400 with the same
                 // localized message.
                 if (!data.Any())
-                    throw new Exception(MultilangHelper.GetValue("tsconnector.error.sindatos"));
+                    return BadRequest(MultilangHelper.GetValue("tsconnector.error.sindatos"));
 
                 if(String.IsNullOrEmpty(data["email"]))
                     return BadRequest(MultilangHelper.GetValue("tsconnector.error.sindatos"));
