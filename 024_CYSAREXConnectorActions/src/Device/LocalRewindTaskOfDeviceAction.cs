@@ -1,9 +1,9 @@
 /*
  * Replays the reads a local reader holds for a device. Execute records a rewind start, then runs a
- * background task that asks the reader for pages until no continuation token is returned. Each
- * read is converted to a TagReadTsModel, adjusted by the rewind filter and handed to
- * TagReadRewindedOfDeviceAction. The end is recorded as Ok, or as Fail on
- * any exception.
+ * background task that asks the reader for pages, each with the continuation token the last page
+ * returned, until none is returned. Each read is converted to a TagReadTsModel, adjusted by the
+ * rewind filter and handed to TagReadRewindedOfDeviceAction. The end is recorded as Ok, or as Fail
+ * on any exception.
  */
 using System;
 using System.Linq;
@@ -35,14 +35,14 @@ namespace CYSAREX.Connector.Actions.Device
                 try
                 {
                     RewindResult result;
-                    Guid? continuationToken;
+                    Guid? continuationToken = rewindData.ContinuationToken;
                     do
                     {
                         // The device type is checked again for every page, and the matching local
                         // handler is looked up from the device's connection info each time.
                         if (rewindData.Device.IsTsFirmware)
                         {
-                            var tsFirmwareOutput = ConnectionGetterHelper.GetLocalTsFirmwareHandler(rewindData.Device.ConnectionInfo).GetRewindRequest(rewindData.ContinuationToken);
+                            var tsFirmwareOutput = ConnectionGetterHelper.GetLocalTsFirmwareHandler(rewindData.Device.ConnectionInfo).GetRewindRequest(continuationToken.Value);
                             continuationToken = tsFirmwareOutput.ContinuationToken;
                             var totalCount = tsFirmwareOutput.TotalCount.Value;
                             result = new RewindResult(tsFirmwareOutput.Data.Select(x =>
@@ -54,7 +54,7 @@ namespace CYSAREX.Connector.Actions.Device
                         }
                         else if (rewindData.Device.IsTsRex)
                         {
-                            var tsRexOutput = ConnectionGetterHelper.GetLocalTsRexHandler(rewindData.Device.ConnectionInfo).GetRewindRequest(rewindData.ContinuationToken);
+                            var tsRexOutput = ConnectionGetterHelper.GetLocalTsRexHandler(rewindData.Device.ConnectionInfo).GetRewindRequest(continuationToken.Value);
                             continuationToken = tsRexOutput.ContinuationToken;
                             var totalCount = tsRexOutput.TotalCount.Value;
                             result = new RewindResult(tsRexOutput.Data.Select(x =>
