@@ -13,7 +13,7 @@ namespace CYSAREX.Connector.Providers.Managers.Connection
 {
     public class ConnectionManager : IConnectionManager
     {
-        private object ThisLock { get; }
+        private static object ThisLock { get; } = new object();
 
         /// <summary>
         /// This is static, so every instance reads and writes the same MemoryProvider value rather
@@ -27,7 +27,6 @@ namespace CYSAREX.Connector.Providers.Managers.Connection
 
         public ConnectionManager()
         {
-            ThisLock = new object();
         }
 
         /// <summary>
@@ -59,8 +58,9 @@ namespace CYSAREX.Connector.Providers.Managers.Connection
             IEnumerable<ConnectionEntity> response;
             lock (ThisLock)
             {
-                // A null filter returns every connection.
-                response = filter != null ? Values.Where(filter) : Values;
+                // A null filter returns every connection. The result is copied here, under the
+                // lock, so callers never enumerate the shared list itself.
+                response = (filter != null ? Values.Where(filter) : Values).ToList();
             }
             return response;
         }
@@ -75,20 +75,23 @@ namespace CYSAREX.Connector.Providers.Managers.Connection
 
         public void Dispose()
         {
-            Values.ForEach(x =>
+            lock (ThisLock)
             {
-                // Exceptions are swallowed so that one failing handler does not stop the others
-                // from being disposed before Clear.
-                try
+                Values.ForEach(x =>
                 {
-                    x?.Handler?.Dispose();
-                }
-                catch
-                {
-                    // ignored
-                }
-            });
-            Values.Clear();
+                    // Exceptions are swallowed so that one failing handler does not stop the
+                    // others from being disposed before Clear.
+                    try
+                    {
+                        x?.Handler?.Dispose();
+                    }
+                    catch
+                    {
+                        // ignored
+                    }
+                });
+                Values.Clear();
+            }
         }
     }
 }

@@ -13,11 +13,10 @@ namespace CYSAREX.Connector.Providers.Managers.Device
     {
         private static List<DeviceEntity> Values { get => MemoryProvider<List<DeviceEntity>>.GetValue(); set => MemoryProvider<List<DeviceEntity>>.SetValue(value); }
 
-        private object ThisLock { get; }
+        private static object ThisLock { get; } = new object();
 
         public DeviceManager()
         {
-            ThisLock = new object();
         }
 
         public void AddDevice(DeviceEntity device)
@@ -44,8 +43,9 @@ namespace CYSAREX.Connector.Providers.Managers.Device
         {
             lock (ThisLock)
             {
-                // A null filter returns the whole list.
-                return filter != null ? Values.Where(filter) : Values;
+                // A null filter returns the whole list. The result is copied here, under the lock,
+                // so callers never enumerate the shared list itself.
+                return (filter != null ? Values.Where(filter) : Values).ToList();
             }
         }
 
@@ -58,7 +58,10 @@ namespace CYSAREX.Connector.Providers.Managers.Device
         /// </summary>
         public void Dispose()
         {
-            Values.Clear();
+            lock (ThisLock)
+            {
+                Values.Clear();
+            }
             GC.Collect();
         }
     }

@@ -13,7 +13,7 @@ namespace CYSAREX.Connector.Providers.Managers.TimingPoint
 {
   public class TimingPointManager : ITimingPointManager
   {
-    private object ThisLock { get; }
+    private static object ThisLock { get; } = new object();
 
     private static List<TimingPointEntity> Values
     {
@@ -23,20 +23,21 @@ namespace CYSAREX.Connector.Providers.Managers.TimingPoint
 
     public TimingPointManager()
     {
-      ThisLock = new object();
     }
 
     public TimingPointEntity Create(TimingPointEntity timingPointEntity)
     {
       // Both names are upper-cased before comparing, so "Finish" and "FINISH" clash, and Create
       // then returns null instead of adding.
-      var exist = GetTimingPointsByFilter(x => x.Name.ToUpper().Equals(timingPointEntity.Name.ToUpper())).Any();
-
-      if (exist)
-        return null;
-
+      // The check and the add run under one lock, so two calls with the same name cannot both
+      // pass the check.
       lock (ThisLock)
       {
+        var exist = GetTimingPointsByFilter(x => x.Name.ToUpper().Equals(timingPointEntity.Name.ToUpper())).Any();
+
+        if (exist)
+          return null;
+
         Values.Add(timingPointEntity);
       }
 
@@ -59,7 +60,10 @@ namespace CYSAREX.Connector.Providers.Managers.TimingPoint
     public List<TimingPointEntity> GetTimingPoints()
     {
       // Returns a copy, so callers can change the list they get without touching the stored one.
-      return Values.ToList();
+      lock (ThisLock)
+      {
+        return Values.ToList();
+      }
     }
 
     public IEnumerable<TimingPointEntity> GetTimingPointsByFilter(
@@ -68,10 +72,9 @@ namespace CYSAREX.Connector.Providers.Managers.TimingPoint
       IEnumerable<TimingPointEntity> result;
       lock (ThisLock)
       {
-        // Where is deferred: the filter runs only when the caller enumerates, after the lock has
-        // been released, against the list as it is at that time. A null filter returns the stored
-        // list itself.
-        result = filter != null ? Values.Where(filter) : Values;
+        // The filter runs here, under the lock, and the caller gets a copy of the matches, so it
+        // never enumerates the shared list itself. A null filter returns a copy of every point.
+        result = (filter != null ? Values.Where(filter) : Values).ToList();
       }
 
       return result;
@@ -89,7 +92,10 @@ namespace CYSAREX.Connector.Providers.Managers.TimingPoint
     
     public void Dispose()
     {
-      Values.Clear();
+      lock (ThisLock)
+      {
+        Values.Clear();
+      }
       GC.Collect();
     }
   }

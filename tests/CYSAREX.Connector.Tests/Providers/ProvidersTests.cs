@@ -1,15 +1,21 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using CYSAREX.Connector.Models;
 using CYSAREX.Connector.Parameters;
 using CYSAREX.Connector.Providers.CsvConfiguration;
+using CYSAREX.Connector.Providers.Device;
+using CYSAREX.Connector.Providers.DeviceBanned;
 using CYSAREX.Connector.Providers.Managers.AppliedFixes;
 using CYSAREX.Connector.Providers.Managers.CsvConfiguration;
+using CYSAREX.Connector.Providers.Managers.Device;
 using CYSAREX.Connector.Providers.Managers.TagReadReceivedQueue;
 using CYSAREX.Connector.Providers.Managers.TagReadToExportQueue;
+using CYSAREX.Connector.Providers.Managers.TimingPoint;
 using CYSAREX.Connector.Providers.TagReadReceivedQueue;
+using CYSAREX.Connector.Providers.TimingPoint;
 using Newtonsoft.Json;
 using Xunit;
 
@@ -39,6 +45,34 @@ namespace CYSAREX.Connector.Tests.Providers
             Assert.True(fixes.CheckIfExist(fix));
             var stored = JsonConvert.DeserializeObject<string[]>(File.ReadAllText(Path.Combine(TsConnectorParameters.ConfigFolder, "appliedfixes.data")));
             Assert.Contains(fix, stored);
+        }
+
+        [Fact]
+        public void ListsTheManagersHandOutAreNotChangedByTheirLaterAdds()
+        {
+            var timingPoints = TimingPointManagerFactory.GetManager();
+            var devices = DeviceManagerFactory.GetManager();
+            var point = timingPoints.Create(new TimingPointEntity(TimingPointEntity.TimingPointType.Manual, "Walked " + Guid.NewGuid()));
+            var device = new DeviceEntity(Guid.NewGuid(), point.Id, new List<string>());
+            devices.AddDevice(device);
+            var added = new List<Guid>();
+            try
+            {
+                // Each list is walked while its manager takes a new entry, as another thread could.
+                foreach (var walked in timingPoints.GetTimingPointsByFilter(x => x == point))
+                    added.Add(timingPoints.Create(new TimingPointEntity(point.Type, point.Name + " 2")).Id);
+                foreach (var walked in devices.GetDeviceByFilter(x => x == device))
+                {
+                    var other = new DeviceEntity(Guid.NewGuid(), point.Id, new List<string>());
+                    devices.AddDevice(other);
+                    added.Add(other.Id);
+                }
+                Assert.Equal(2, added.Count);
+            }
+            finally
+            {
+                added.Concat(new[] { device.Id, point.Id }).ToList().ForEach(x => { devices.RemoveDevice(x); timingPoints.RemoveTimingPoint(x); });
+            }
         }
 
         [Fact]
