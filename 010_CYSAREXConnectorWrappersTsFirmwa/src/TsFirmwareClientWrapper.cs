@@ -36,6 +36,7 @@ namespace CYSAREX.Connector.Wrappers.TsFirmwareClient
         private DeviceEntity _device;
         private Guid _connectionId;
         private IDisposable _taskDisposable;
+        private IDisposable? _loginDisposable;
 
         public TsFirmwareClientWrapper(string host)
         {
@@ -54,21 +55,29 @@ namespace CYSAREX.Connector.Wrappers.TsFirmwareClient
             // NtpPort to the device.
             _wrapperSyncHelper = new TsFirmwareClientWrapperSyncHelper();
 
-            IDisposable? login = null;
-            // The subscription is captured in login so the callback can cancel it once
-            // IsAuthenticated becomes true.
-            login = Observable.Interval(TimeSpan.FromSeconds(1)).Subscribe(l =>
+            // The subscription is kept in _loginDisposable so the callback can cancel it once
+            // IsAuthenticated becomes true, and Dispose can cancel it before that. A failed login
+            // is logged and tried again on the next tick.
+            _loginDisposable = Observable.Interval(TimeSpan.FromSeconds(1)).Subscribe(l =>
             {
-                Authorize();
+                try
+                {
+                    Authorize();
+                }
+                catch (Exception e)
+                {
+                    Logger.Error(e);
+                }
                 if (IsAuthenticated)
                 {
-                    login?.Dispose();
+                    _loginDisposable?.Dispose();
                 }
             });
         }
 
         public void Dispose()
         {
+            _loginDisposable?.Dispose();
             _taskDisposable?.Dispose();
             _wrapperSyncHelper.Dispose();
         }
@@ -206,7 +215,7 @@ namespace CYSAREX.Connector.Wrappers.TsFirmwareClient
                 // null when the SNTP responder could not start.
                 var result = _client.TsConnectorAccessGetAsync(
                     $@"{Environment.MachineName}\{Environment.UserName}",
-                    TsConnectorParameters.Version, _wrapperSyncHelper.NtpPort).Result;
+                    TsConnectorParameters.Version, _wrapperSyncHelper.NtpPort).GetAwaiter().GetResult();
                 _token = result.Token;
                 // Each login replaces the manager and adds every value from 1 to the device's
                 // TagReadPointer. For example, a pointer of 3 adds 1, 2 and 3.

@@ -30,9 +30,9 @@ namespace CYSAREX.Connector.Wrappers.TsFirmwareClient
 
         public ClientHandlerType ClientType => Wrapper?.ClientType ?? ClientHandlerType.TsFirmware;
 
-        public bool IsAuthenticated => Wrapper.IsAuthenticated;
+        public bool IsAuthenticated => Wrapper?.IsAuthenticated ?? false;
 
-        public bool IsConnected => Wrapper.IsConnected;
+        public bool IsConnected => Wrapper?.IsConnected ?? false;
 
         public TsFirmwareClientWrapperHandler(string host, Guid timingPointId)
         {

@@ -46,6 +46,11 @@ namespace CYSAREX.Connector.Wrappers.TsRexClient
         /// Holds the polling subscription created by Start so that Dispose can stop it.
         /// </summary>
         private IDisposable _taskDisposable;
+        /// <summary>
+        /// Holds the login loop created by the constructor so that Dispose can stop it before a
+        /// token is held.
+        /// </summary>
+        private IDisposable _loginDisposable;
 
         /// <summary>
         /// TsRexClientWrapper Constructor
@@ -61,16 +66,16 @@ namespace CYSAREX.Connector.Wrappers.TsRexClient
 
             _client = new CYSAREX.Connector.TsRexClient.v1.v1Client(@"http://" + host + ":81");
 
-            IDisposable login = null;
-            // login is declared first so the lambda can dispose its own subscription, which stops
-            // the retries once a token is held; the null check covers a tick arriving before the
-            // assignment.
-            login = Observable.Interval(TimeSpan.FromSeconds(1)).Subscribe((l) => { Authorize(); if (IsAuthenticated) { login?.Dispose(); } });
+            // The lambda disposes its own subscription, which stops the retries once a token is
+            // held; the null check covers a tick arriving before the assignment. A failed login is
+            // logged and tried again on the next tick.
+            _loginDisposable = Observable.Interval(TimeSpan.FromSeconds(1)).Subscribe((l) => { try { Authorize(); } catch (Exception e) { Logger.Error(e); } if (IsAuthenticated) { _loginDisposable?.Dispose(); } });
         }
 
         /// <inheritdoc />
         public void Dispose()
         {
+            _loginDisposable?.Dispose();
             _taskDisposable?.Dispose();
         }
 
@@ -212,7 +217,7 @@ namespace CYSAREX.Connector.Wrappers.TsRexClient
         {
             try
             {
-                TsConnectorAccessOutput result = _client.TsconnectoraccessAsync(System.Environment.MachineName + @"\" + Environment.UserName, TsConnectorParameters.Version).Result;
+                TsConnectorAccessOutput result = _client.TsconnectoraccessAsync(System.Environment.MachineName + @"\" + Environment.UserName, TsConnectorParameters.Version).GetAwaiter().GetResult();
 
                 _token = result.Token;
 

@@ -2,9 +2,10 @@
  * Gives each timing point a handle onto the shared registry: the constructor creates a reader
  * wrapper for the host and registers it under the host and timing point id. Each member then looks
  * the wrapper up again by that key and forwards the call. Dispose removes and disposes the
- * registered wrapper. After that, ConnectionStartUtcTime returns DateTime.MaxValue and ClientType
- * returns TsRex, while every other member throws a NullReferenceException. A second handler with
- * the same host and id replaces the first handler's registry entry.
+ * registered wrapper. After that, ConnectionStartUtcTime returns DateTime.MaxValue, ClientType
+ * returns TsRex and IsAuthenticated and IsConnected return false, while every other member throws a
+ * NullReferenceException. A second handler with the same host and id replaces the first handler's
+ * registry entry.
  */
 using System;
 
@@ -52,10 +53,10 @@ namespace CYSAREX.Connector.Wrappers.TsRexClient
         public ClientHandlerType ClientType => Wrapper?.ClientType ?? ClientHandlerType.TsRex;
 
         /// <inheritdoc />
-        public bool IsAuthenticated => Wrapper.IsAuthenticated;
+        public bool IsAuthenticated => Wrapper?.IsAuthenticated ?? false;
 
         /// <inheritdoc />
-        public bool IsConnected => Wrapper.IsConnected;
+        public bool IsConnected => Wrapper?.IsConnected ?? false;
 
         /// <inheritdoc />
         public void SetDevice(DeviceEntity device)

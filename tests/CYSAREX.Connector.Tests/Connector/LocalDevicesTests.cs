@@ -9,9 +9,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using CYSAREX.Connector.Events;
 using CYSAREX.Connector.Models;
+using CYSAREX.Connector.Providers.Connection;
 using CYSAREX.Connector.Providers.Device;
 using CYSAREX.Connector.Providers.Managers.Connection;
 using CYSAREX.Connector.Providers.Managers.Device;
@@ -19,6 +22,7 @@ using CYSAREX.Connector.Providers.Managers.TagReadToExportQueue;
 using CYSAREX.Connector.Providers.Managers.TimingPoint;
 using CYSAREX.Connector.Providers.TagReadToExportQueue;
 using CYSAREX.Connector.Providers.TimingPoint;
+using CYSAREX.Connector.Wrappers.TsRexClient;
 using CYSAREX.Utils.Multilang;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -28,7 +32,7 @@ namespace CYSAREX.Connector.Tests.Connector
     [Collection("Connector")]
     public class LocalDevicesTests : IDisposable
     {
-        private const string Firmware = "127.0.0.2", TsRex = "127.0.0.3";
+        private const string Firmware = "127.0.0.2", TsRex = "127.0.0.3", Refusing = "127.0.0.11";
         private static readonly HttpClient Readers = new HttpClient();
         private static long _chip = 10000000L + new Random().Next(100000) * 1000L;
 
@@ -218,6 +222,36 @@ namespace CYSAREX.Connector.Tests.Connector
 
             Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
             Assert.Equal(MultilangHelper.GetValue("tsconnector.error.host"), Message(response));
+        }
+
+        [Theory]
+        [InlineData(81)]
+        [InlineData(80)]
+        public void ReaderThatRefusesTheLoginIsAskedAgainUntilItsConnectionIsRemoved(int port)
+        {
+            // A reader that takes each connection and closes it unanswered.
+            var listener = new TcpListener(IPAddress.Parse(Refusing), port);
+            listener.Start();
+            var calls = 0;
+            Task.Run(() => { try { while (true) { listener.AcceptTcpClient().Close(); Interlocked.Increment(ref calls); } } catch (Exception) { } });
+            try
+            {
+                Assert.Equal(HttpStatusCode.OK, Post("point/create", "ipAddress", Refusing, "timingPoint", AddTimingPoint().Id.ToString()).StatusCode);
+                // The first call is the port probe, the others are logins.
+                ConnectorFixture.WaitUntil(() => calls >= 4, "login asked again");
+
+                var connections = ConnectionManagerFactory.GetManager();
+                foreach (var connection in connections.GetConnectionsByFilter(x => x.IsLocal))
+                    if (connection.Host == Refusing) connections.RemoveConnection(connection.Id);
+                Thread.Sleep(300);
+                var asked = calls;
+                Thread.Sleep(2000);
+                Assert.Equal(asked, calls);
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
 
         private TimingPointEntity AddTimingPoint()
