@@ -220,13 +220,13 @@ namespace CYSAREX.Connector.Tasks.LocalConnections
         {
             device?.AddConnection(DateTime.UtcNow);
 
-            if (isSyncRequested.HasValue && isSyncRequested.Value && device.IsTsFirmware)
+            if (isSyncRequested.HasValue && isSyncRequested.Value && device != null && device.IsTsFirmware)
             {
                 // Passes true here, while the authorization path passes false.
                 CYSAREX.Connector.Helpers.ConnectionEntity.ConnectionGetterHelper.GetLocalTsFirmwareHandler(device.ConnectionInfo).DoSync(true);
             }
 
-            if (isSync.HasValue && isSync.Value && !device.IsSync)
+            if (isSync.HasValue && isSync.Value && device != null && !device.IsSync)
             {
                 MarkAsSyncDeviceActionFactory.GetAction().Execute(device);
             }
@@ -334,7 +334,7 @@ namespace CYSAREX.Connector.Tasks.LocalConnections
             }
 
             // Llamar a que inicie la sync
-            if (device.IsTsFirmware)
+            if (device != null && device.IsTsFirmware)
             {
                 // Firmware devices request a non-forced sync after every authorization, including
                 // when a known device authorizes again.

@@ -254,6 +254,23 @@ namespace CYSAREX.Connector.Tests.Connector
             }
         }
 
+        [Fact]
+        public void AuthorizationOfAConnectionWithNoDeviceIsTaken()
+        {
+            var connections = ConnectionManagerFactory.GetManager();
+            var connection = new ConnectionEntity(new TsRexClientWrapperHandler(Refusing, Guid.NewGuid()));
+            connections.AddConnection(connection);
+            try
+            {
+                TsRexEvents.RaiseAuthorizeRecevied(new TsRexEvents.AuthorizeReceivedArguments(new TsRexClient.v1.DeviceInfoTsModel
+                    { UniqueId = Guid.NewGuid(), Name = "Reader", Type = TsRexClient.v1.DeviceType._20 }, connection.Id, null));
+            }
+            finally
+            {
+                connections.RemoveConnection(connection.Id);
+            }
+        }
+
         private TimingPointEntity AddTimingPoint()
         {
             var name = "Local " + Guid.NewGuid().ToString("N").Substring(0, 8);
