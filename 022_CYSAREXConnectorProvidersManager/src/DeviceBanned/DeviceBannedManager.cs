@@ -66,10 +66,10 @@ namespace CYSAREX.Connector.Providers.Managers.DeviceBanned
 
         public List<DeviceBannedEntity> GetIgnored()
         {
-            var raceCode = RemoteSessionManagerFactory.GetManager().GetRemoteSessionInfo().RemoteRaceCode;
+            var raceCode = RemoteSessionManagerFactory.GetManager().GetRemoteSessionInfo().RemoteRaceCode ?? string.Empty;
 
-            // A null race code or a race with no entry yields a new empty list.
-            return raceCode != null && Values.ContainsKey(raceCode) ? Values[raceCode] : new List<DeviceBannedEntity>();
+            // A race with no entry yields a new empty list.
+            return Values.ContainsKey(raceCode) ? Values[raceCode] : new List<DeviceBannedEntity>();
         }
 
         public void UndoIgnored(DeviceBannedEntity banned)

@@ -48,6 +48,17 @@ namespace CYSAREX.Connector.Tests.Providers
         }
 
         [Fact]
+        public void BanReadBackFromTheHistoryFileKeepsItsIdAndMoment()
+        {
+            var ban = new DeviceBannedEntity(Guid.NewGuid(), "Reader", "Finish");
+
+            var read = JsonConvert.DeserializeObject<DeviceBannedEntity>(JsonConvert.SerializeObject(ban));
+
+            Assert.Equal(ban.BanId, read.BanId);
+            Assert.Equal(ban.Moment, read.Moment);
+        }
+
+        [Fact]
         public void ListsTheManagersHandOutAreNotChangedByTheirLaterAdds()
         {
             var timingPoints = TimingPointManagerFactory.GetManager();
