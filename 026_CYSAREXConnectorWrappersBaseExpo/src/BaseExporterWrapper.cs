@@ -58,7 +58,7 @@ namespace CYSAREX.Connector.Wrappers.Base.Exporter
             // When export is off, the backlog is discarded and data is ignored.
             if (!flagActivated)
             {
-                if (_queue.Any()) _queue.Clear();
+                if (_queue.Any()) lock (_locker) _queue.Clear();
                 return;
             }
             // With filterTypeTwo set, reads whose ReadType is 1 are left out.
@@ -118,7 +118,8 @@ namespace CYSAREX.Connector.Wrappers.Base.Exporter
                 TagReadToExportQueueItemEntity returnItem;
                 lock (_locker)
                 {
-                    returnItem = _queue.Dequeue();
+                    // Checked again under the lock, as the queue may have been cleared since.
+                    returnItem = _queue.Any() ? _queue.Dequeue() : null;
                 }
                 // Null entries are dropped without using a batch slot.
                 if (returnItem == null) continue;
