@@ -1,7 +1,8 @@
 /*
  * Removes a device from the device manager after undoing its source. Remote devices are put on the
  * ignore list, which IgnoreDeviceAction does only while a remote session is connected. Local
- * devices have their connection removed by id. The device entry itself is always removed.
+ * devices have their connection removed by id. The device entry itself is always removed. An
+ * unknown id is ignored.
  */
 using System;
 using CYSAREX.Connector.Actions.Connection;
@@ -16,6 +17,8 @@ namespace CYSAREX.Connector.Actions.Device
         {
             var deviceProvider = DeviceManagerFactory.GetManager();
             var device = deviceProvider.GetDevice(deviceId);
+
+            if (device == null) return;
 
             if (device.IsRemote)
             {

@@ -1,6 +1,6 @@
 /*
  * Ends a device's rewind request by passing null to the same AddRewindInfo method that
- * RewindRequestDeviceAction uses to attach a rewind filter.
+ * RewindRequestDeviceAction uses to attach a rewind filter. An unknown device id is ignored.
  */
 using System;
 using CYSAREX.Connector.Helpers.ConnectionEntity;
@@ -13,7 +13,7 @@ namespace CYSAREX.Connector.Actions.Device
     {
         public void Execute(Guid deviceId)
         {
-            DeviceManagerFactory.GetManager().GetDevice(deviceId).AddRewindInfo(null);
+            DeviceManagerFactory.GetManager().GetDevice(deviceId)?.AddRewindInfo(null);
         }
     }
 }
