@@ -118,7 +118,7 @@ namespace CYSAREX.Connector.Providers.Managers.Discovery
         #region Private Methods
         private static bool ValidateAddress(string address)
         {
-            var localConnections = ConnectionManagerFactory.GetManager().GetConnectionsByFilter(x => x.IsLocal && x.Host.Contains(address)).ToList();
+            var localConnections = ConnectionManagerFactory.GetManager().GetConnectionsByFilter(x => x.IsLocal && x.Host == address).ToList();
             if (localConnections.Any())
             {
                 return localConnections.First().Handler.IsConnected;
@@ -144,9 +144,12 @@ namespace CYSAREX.Connector.Providers.Managers.Discovery
                 // a 250 ms ping of 32 zero bytes with a TTL of 1 and don't-fragment set, so only
                 // hosts reachable without passing a router answer. A parse failure lands in the
                 // catch block as false.
-                var isConnected = IPAddress.IsLoopback(ip) ? false : new Ping().Send(ip, 250, new byte[32], new PingOptions(1, true))?.Status == IPStatus.Success;
-                result = isConnected;
-                return isConnected;
+                using (var ping = new Ping())
+                {
+                    var isConnected = IPAddress.IsLoopback(ip) ? false : ping.Send(ip, 250, new byte[32], new PingOptions(1, true))?.Status == IPStatus.Success;
+                    result = isConnected;
+                    return isConnected;
+                }
             }
             catch (Exception)
             {
