@@ -40,9 +40,10 @@ namespace CYSAREX.DiscoveryEngine
             var receiveBytes = u.EndReceive(ar, ref endPoint);
 
             // This returns before the try block, so its finally never runs: an empty datagram, or
-            // a missing success callback, queues no further receive and listening stops.
+            // a missing success callback, queues the next receive here before returning.
             if (receiveBytes.Length == 0 || _onDiscoveryInfoReceived == null)
             {
+                _socket.BeginReceive(new AsyncCallback(ReceiveCallback), _socket);
                 return;
             }
 

@@ -44,8 +44,14 @@ namespace CYSAREX.DiscoveryEngine
             // it differs from the port a receiver on this machine binds.
             var s = new UdpClient(targetEndPoint.Port+1);
 
-            s.Send(sendBytes, sendBytes.Length, targetEndPoint);
-            s.Close();
+            try
+            {
+                s.Send(sendBytes, sendBytes.Length, targetEndPoint);
+            }
+            finally
+            {
+                s.Close();
+            }
         }
 
         private static IPAddress GetBroadcastAddress(IPAddress address, IPAddress subnetMask)

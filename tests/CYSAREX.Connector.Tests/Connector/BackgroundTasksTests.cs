@@ -1,6 +1,7 @@
 /*
- * The started connector's background tasks: discovery (UDP 8888), display updates held back while
- * unchanged and the reset on a quit request, and connectivity from a ping to ping.servers.
+ * The started connector's background tasks: discovery (UDP 8888), which goes on after an empty
+ * datagram, display updates held back while unchanged and the reset on a quit request, and
+ * connectivity from a ping to ping.servers.
  * .ci/run gives this machine the address 198.51.100.7 on lo: discovery accepts only an address
  * that answers a ping and is not loopback.
  */
@@ -10,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Threading;
 using CYSAREX.Connector.Events;
 using CYSAREX.Connector.Providers.Managers.Connectivity;
@@ -49,6 +51,17 @@ namespace CYSAREX.Connector.Tests.Connector
             Assert.Contains(DiscoveryManagerFactory.GetManager().GetDiscoveries(), x => x.TsUniqueId == id);
             DiscoveryManagerFactory.GetManager().CheckExpires(0);
             Assert.DoesNotContain(DiscoveryManagerFactory.GetManager().GetDiscoveries(), x => x.TsUniqueId == id);
+        }
+
+        [Fact]
+        public void DiscoveryGoesOnListeningAfterAnEmptyDatagram()
+        {
+            using (var udp = new UdpClient())
+                udp.Send(new byte[0], 0, new IPEndPoint(IPAddress.Parse(LocalAddress), 8888));
+            var id = Guid.NewGuid().ToString();
+            new DiscoverySender().SendInfo(new DiscoveryInfo { TsName = "Reader", TsUniqueId = id, TimingPoint = "Start", AddressList = { LocalAddress } },
+                new List<IPAddress> { IPAddress.Parse(LocalAddress) });
+            ConnectorFixture.WaitUntil(() => DiscoveryManagerFactory.GetManager().GetDiscoveries().Any(x => x.TsUniqueId == id), "not discovered");
         }
 
         [Fact]
