@@ -4,6 +4,7 @@
  * works in its own container and deletes it afterwards.
  */
 using System;
+using System.IO;
 using System.Linq;
 using System.Text;
 using CYSAREX.Azure.Storage.BlobStorage;
@@ -65,6 +66,19 @@ namespace CYSAREX.Connector.Tests.Azure
             _blobs.RemoveDirectory(docs);
             Assert.Empty(_blobs.ObtainFiles(docs));
             Assert.Equal(new[] { "root.txt" }, _blobs.ObtainFiles(_container, "").Select(f => f.FileName));
+        }
+
+        [Fact]
+        public void AFolderIsListedAndRemovedWhileAnUploadInBlocksIsUnfinished()
+        {
+            var docs = _blobs.CreateDirectory(_container, "docs");
+            _blobs.CreateFile(docs, "a.txt", "hello");
+            var part = new AzuriteStorage().GetStorageManager().CreateCloudBlobClient().GetContainerReference(_container).GetBlockBlobReference("docs/part.bin");
+            part.PutBlock(Convert.ToBase64String(new byte[] { 1 }), new MemoryStream(new byte[] { 1, 2, 3 }), null);
+
+            Assert.Equal(new[] { "a.txt" }, _blobs.ObtainFiles(docs).Select(f => f.FileName));
+            _blobs.RemoveDirectory(docs);
+            Assert.Empty(_blobs.ObtainFiles(docs));
         }
 
         [Fact]

@@ -55,8 +55,8 @@ namespace CYSAREX.Azure.Storage.BlobStorage.Helpers
         /// With getAll the prefix is matched as a raw name prefix across the container, so "docs"
         /// also matches "docs2/x". Otherwise the prefix is treated as a folder reference ending in
         /// a delimiter. Both modes use flat listing, so files in nested folders are returned too.
-        /// BlobListingDetails.All also brings in snapshots, metadata, uncommitted blobs and deleted
-        /// blobs.
+        /// The listing also brings in snapshots, metadata and copy state, but not uncommitted or
+        /// deleted blobs, whose attributes cannot be fetched.
         /// </summary>
         public static List<BlobStorageFile> GetFilesList(this CloudBlobContainer container, string prefix = "", bool getAll = false)
         {
@@ -69,8 +69,8 @@ namespace CYSAREX.Azure.Storage.BlobStorage.Helpers
             do
             {
                 var blobSegment = containerDir == null
-                    ? container.ListBlobsSegmented(prefix: prefix, useFlatBlobListing: true, blobListingDetails: BlobListingDetails.All, maxResults: AzureStorageConfiguration.MaxItemPerBatchRequest, currentToken: continuationToken, options: null, operationContext: null)
-                    : containerDir.ListBlobsSegmented(useFlatBlobListing: true, blobListingDetails: BlobListingDetails.All, maxResults: AzureStorageConfiguration.MaxItemPerBatchRequest, currentToken: continuationToken, options: null, operationContext: null);
+                    ? container.ListBlobsSegmented(prefix: prefix, useFlatBlobListing: true, blobListingDetails: BlobListingDetails.Snapshots | BlobListingDetails.Metadata | BlobListingDetails.Copy, maxResults: AzureStorageConfiguration.MaxItemPerBatchRequest, currentToken: continuationToken, options: null, operationContext: null)
+                    : containerDir.ListBlobsSegmented(useFlatBlobListing: true, blobListingDetails: BlobListingDetails.Snapshots | BlobListingDetails.Metadata | BlobListingDetails.Copy, maxResults: AzureStorageConfiguration.MaxItemPerBatchRequest, currentToken: continuationToken, options: null, operationContext: null);
 
                 // A null token means the last page was read; the page size comes from
                 // AzureStorageConfiguration.MaxItemPerBatchRequest.
