@@ -1,8 +1,9 @@
 /*
  * Tests of the Azure library's table storage part against Azurite: single and bulk writes through
- * a typed table, point reads, queries whole, capped and paged, filters built by QueryComposer, the
- * table-level helpers and an account signature limited to some operations. Each test gets the
- * class's table created empty, and removes it afterwards.
+ * a typed table, point reads, queries whole, capped and paged, filters built by QueryComposer on
+ * keys and on long, bool, Guid and date columns, the table-level helpers and an account signature
+ * limited to some operations. Each test gets the class's table created empty, and removes it
+ * afterwards.
  */
 using System;
 using System.Collections.Generic;
@@ -15,6 +16,7 @@ using Microsoft.WindowsAzure.Storage;
 using Microsoft.WindowsAzure.Storage.Table;
 using Xunit;
 using Filter = CYSAREX.Azure.Storage.TableStorage.QueryComposer.QueryComposer<CYSAREX.Azure.Storage.TableStorage.QueryComposer.TableQuery, CYSAREX.Azure.Storage.TableStorage.QueryComposer.TableProperties>;
+using Columns = CYSAREX.Azure.Storage.TableStorage.QueryComposer.QueryComposer<CYSAREX.Azure.Storage.TableStorage.QueryComposer.TableQuery, CYSAREX.Connector.Tests.Azure.TableStorageTests.RunColumns>;
 
 namespace CYSAREX.Connector.Tests.Azure
 {
@@ -50,6 +52,16 @@ namespace CYSAREX.Connector.Tests.Azure
             }
             public string Name { get; set; }
             public int Laps { get; set; }
+            public long Total { get; set; }
+            public bool Done { get; set; }
+            public Guid Id { get; set; }
+        }
+
+        public enum RunColumns
+        {
+            [QueryFieldName("Total")] Total,
+            [QueryFieldName("Done")] Done,
+            [QueryFieldName("Id")] Id
         }
 
         private readonly TableStorage<Run, RunsTable, RaceKey, BibKey> _runs = new TableStorage<Run, RunsTable, RaceKey, BibKey>(new RunsTable());
@@ -66,6 +78,8 @@ namespace CYSAREX.Connector.Tests.Azure
         }
 
         private Run Get(string race, string bib) => _runs.Get(new RaceKey { Race = race }, new BibKey { Bib = bib });
+
+        private IEnumerable<string> RowKeys(ITableQuery filter) => _runs.QueryAll(new TableQuery<Run>().Where(filter.QueryValue)).Select(r => r.RowKey).OrderBy(k => k);
 
         private List<Run> Bibs(int count) => Enumerable.Range(1, count).Select(i => new Run("r", "b" + i, "N" + i, i)).ToList();
 
@@ -140,6 +154,18 @@ namespace CYSAREX.Connector.Tests.Azure
             var either = Filter.CombineFilters(Filter.GenerateFilterCondition(TableProperties.RowKey, QueryComparator.LessThan, "b"), QueryOperators.Or,
                 Filter.GenerateFilterCondition(TableProperties.RowKey, QueryComparator.GreaterThanOrEqual, "c"));
             Assert.Equal(new[] { "a1", "c1" }, _runs.QueryAll(new TableQuery<Run>().Where(either.QueryValue)).Select(r => r.RowKey).OrderBy(k => k));
+        }
+
+        [Fact]
+        public void FiltersOnTypedColumnsSelectRows()
+        {
+            var id = Guid.NewGuid();
+            _runs.Insert(new List<Run> { new Run("r", "b1", "A", 1) { Total = 7, Done = true, Id = id }, new Run("r", "b2", "B", 1) });
+            Assert.Equal(new[] { "b1" }, RowKeys(Columns.GenerateFilterCondition(RunColumns.Total, QueryComparator.Equal, 7L)));
+            Assert.Equal(new[] { "b1" }, RowKeys(Columns.GenerateFilterCondition(RunColumns.Done, QueryComparator.Equal, true)));
+            Assert.Equal(new[] { "b1" }, RowKeys(Columns.GenerateFilterCondition(RunColumns.Id, QueryComparator.Equal, id)));
+            // A local time, which tells from UTC where the machine's zone is not UTC.
+            Assert.Equal(new[] { "b1", "b2" }, RowKeys(Filter.GenerateFilterCondition(TableProperties.Timestamp, QueryComparator.GreaterThan, DateTime.Now.AddMinutes(-5))));
         }
 
         [Fact]

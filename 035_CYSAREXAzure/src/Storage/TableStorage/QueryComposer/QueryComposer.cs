@@ -38,27 +38,31 @@ namespace CYSAREX.Azure.Storage.TableStorage.QueryComposer
 
         private static TTableQuery GenerateFilterCondition(string columnName, QueryComparator compare, object value)
         {
-            // A prefix match becomes a range: the quoted value is the lower bound, and
-            // IncrementLastChar's result is the third format argument.
+            // A prefix match becomes a range: the quoted value is the lower bound, and the value
+            // with IncrementLastChar applied, quoted in turn, is the third format argument.
             if (compare == QueryComparator.StartWith)
             {
                 string filterBody = GetMaskForObject(value);
-                return new TTableQuery { QueryValue = string.Format(compare.Value(), columnName, filterBody, IncrementLastChar(filterBody)) };
+                return new TTableQuery { QueryValue = string.Format(compare.Value(), columnName, filterBody, GetMaskForObject(IncrementLastChar(value.ToString()))) };
             }
 
             return new TTableQuery { QueryValue = string.Format(compare.Value(), columnName, GetMaskForObject(value)) };
         }
 
         /// <summary>
-        /// value must be non-null. Strings and Guids are quoted with inner quotes doubled, so it's
-        /// becomes 'it''s'. Bools print as True or False. Any other type yields null.
+        /// value must be non-null. Strings are quoted with inner quotes doubled, so it's becomes
+        /// 'it''s', and Guids are quoted after guid. Longs take the L suffix, bools print as true or
+        /// false, and dates are written in UTC. Any other type yields null.
         /// </summary>
         private static string GetMaskForObject(object value)
         {
             Type type = value.GetType();
 
-            if ((type == typeof(String)) || (type == typeof(string)) || (type == typeof(Guid)))
+            if ((type == typeof(String)) || (type == typeof(string)))
                 return string.Format("'{0}'", value.ToString().Replace("'", "''"));
+
+            if (type == typeof(Guid))
+                return string.Format("guid'{0}'", value);
 
             if ((type == typeof(Int16)) || (type == typeof(short)))
                 return string.Format("{0}", Convert.ToInt16(value));
@@ -67,24 +71,24 @@ namespace CYSAREX.Azure.Storage.TableStorage.QueryComposer
                 return string.Format("{0}", Convert.ToInt32(value));
 
             if ((type == typeof(Int64)) || (type == typeof(long)))
-                return string.Format("{0}", Convert.ToInt64(value));
+                return string.Format("{0}L", Convert.ToInt64(value));
 
             if ((type == typeof(Boolean)) || (type == typeof(bool)))
-                return string.Format("{0}", Convert.ToBoolean(value));
+                return Convert.ToBoolean(value) ? "true" : "false";
 
             if ((type == typeof(DateTime)))
-                return string.Format("datetime'{0}'", Convert.ToDateTime(value).ToString("yyyy-MM-ddTHH:mm:ssZ"));
+                return string.Format("datetime'{0}'", Convert.ToDateTime(value).ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ"));
 
             return null;
         }
 
         /// <summary>
-        /// Strips the quotes and the last character, then appends that character plus one. For
-        /// example, 'abc' gives 'abd'.
+        /// Strips the last character, then appends that character plus one. For example, abc gives
+        /// abd.
         /// </summary>
         private static string IncrementLastChar(string value)
         {
-            return string.Format("'{0}{1}'", value.Substring(1, value.Length - 3), ((char) (value[value.Length - 2] + 1)));
+            return string.Format("{0}{1}", value.Substring(0, value.Length - 1), ((char) (value[value.Length - 1] + 1)));
         }
     }
 }
