@@ -1,7 +1,8 @@
 /*
  * Tests of the Azure library's Service Bus part through its queue and topic wrappers, over the
  * in-memory Service Bus stand-in used off Windows: publishing, message handlers, queue length and
- * clearing, removal, and topic subscriptions filtered by a message property or taking everything.
+ * clearing, removal, topic subscriptions filtered by a message property or taking everything, and
+ * the removal of a topic that was only published to.
  */
 using System;
 using System.Collections.Concurrent;
@@ -94,6 +95,16 @@ namespace CYSAREX.Connector.Tests.Azure
             Assert.Null(Next(toKindA, 300));
 
             await kindA.Remove();
+            Assert.False(await ServiceBusManager.GetServiceBusManager().TopicExistsAsync(_name));
+        }
+
+        [Fact]
+        public async Task ATopicOnlyPublishedToIsRemoved()
+        {
+            var topic = new Topic(_name);
+            await topic.Send("1", "a");
+
+            await topic.Remove();
             Assert.False(await ServiceBusManager.GetServiceBusManager().TopicExistsAsync(_name));
         }
     }

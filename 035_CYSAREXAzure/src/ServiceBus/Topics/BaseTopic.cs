@@ -1,9 +1,10 @@
 /*
  * Wraps one Service Bus topic together with one subscription owned by this instance. Construction
  * makes sure the topic exists, Subscribe creates the filtered subscription and starts a message
- * pump, and Publish sends through a topic client created on demand. Clear and CurrentLength read
- * through the subscription client, so Subscribe must have run on the same instance first. Remove
- * deletes the subscription and then the whole topic.
+ * pump, UnSubscribe closes the pump and deletes the subscription, and Publish sends through a topic
+ * client created on demand. Clear and CurrentLength read through the subscription client, so
+ * Subscribe must have run on the same instance first. Remove deletes the subscription, if there is
+ * one, and then the whole topic.
  */
 using System;
 using System.Collections.Concurrent;
@@ -57,6 +58,10 @@ namespace CYSAREX.Azure.ServiceBus.Topics
             if (!_serviceBusManager.SubscriptionExistsAsync(_topicName, GetSubscriptionName()).Result)
                 await _serviceBusManager.CreateSubscriptionAsync(_topicName, GetSubscriptionName(), _topicFilter.Filter);
 
+            // A second Subscribe ends the pump of the first before it starts its own.
+            if (_serviceBusTopicSubscriptionClient != null && !_serviceBusTopicSubscriptionClient.IsClosed)
+                await _serviceBusTopicSubscriptionClient.CloseAsync();
+
             _serviceBusTopicSubscriptionClient = SubscriptionClient.CreateFromConnectionString(
                 ServiceBusConfiguration.ServiceBusConnectionString, _topicName, GetSubscriptionName());
             _serviceBusTopicSubscriptionClient.OnMessageAsync(onMessageAction, new OnMessageOptions
@@ -68,12 +73,16 @@ namespace CYSAREX.Azure.ServiceBus.Topics
 
         public async Task UnSubscribe()
         {
-            await _serviceBusManager.DeleteSubscriptionAsync(_topicName, GetSubscriptionName());
+            if (_serviceBusTopicSubscriptionClient != null && !_serviceBusTopicSubscriptionClient.IsClosed)
+                await _serviceBusTopicSubscriptionClient.CloseAsync();
+
+            if (_serviceBusManager.SubscriptionExistsAsync(_topicName, GetSubscriptionName()).Result)
+                await _serviceBusManager.DeleteSubscriptionAsync(_topicName, GetSubscriptionName());
         }
 
         /// <summary>
-        /// Deletes this instance's subscription first; deleting the topic afterwards also removes
-        /// every other subscription on it.
+        /// Deletes this instance's subscription first, if it has one; deleting the topic afterwards
+        /// also removes every other subscription on it.
         /// </summary>
         public async Task Remove()
         {
