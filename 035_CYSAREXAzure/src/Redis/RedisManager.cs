@@ -1,5 +1,5 @@
 /*
- * Keeps one shared Redis connection. The first GetRedisManager call connects with
+ * Keeps one shared Redis connection. The first GetRedisManager call, under a lock, connects with
  * RedisConfiguration.RedisConnectionString, attaches handlers that report connection events
  * through RedisLogger, and caches the result for later calls. SetInstance lets another connection
  * be used instead.
@@ -12,10 +12,11 @@ namespace CYSAREX.Azure.Redis
     public static class RedisManager
 	{
         private static IConnectionMultiplexer _instance;
+        private static readonly object ThisLock = new object();
         
         public static IConnectionMultiplexer GetRedisManager()
         {
-            return _instance ?? (_instance = new Lazy<IConnectionMultiplexer>(() =>
+            lock (ThisLock) return _instance ?? (_instance = new Lazy<IConnectionMultiplexer>(() =>
                 {                                        
                     // Assigning _instance here and again from the returned value leaves the same
                     // connection cached.

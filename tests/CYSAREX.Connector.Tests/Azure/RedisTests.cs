@@ -1,13 +1,15 @@
 /*
  * Tests of the Azure library's Redis part against the redis-server on 127.0.0.1:6379: keys,
  * strings, lists, sets and sorted sets, scans paged by a continuation token, cache entities and
- * the per-second operation limit. Each test's keys start with its own "azt:<guid>:" prefix and
- * are deleted afterwards.
+ * the per-second operation limit, and one connection for first calls made at once. Each test's
+ * keys start with its own "azt:<guid>:" prefix and are deleted afterwards.
  */
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using CYSAREX.Azure.Redis;
 using CYSAREX.Azure.Redis.Base;
 using CYSAREX.Azure.Redis.Operations;
@@ -44,6 +46,15 @@ namespace CYSAREX.Connector.Tests.Azure
         private class KeysProvider : BaseRedisProvider
         {
             public static List<string> Keys(string pattern) => GetKeys(pattern);
+        }
+
+        [Fact]
+        public void FirstCallsAtOnceShareOneConnection()
+        {
+            RedisManager.SetInstance(null);
+            var start = new Barrier(2);
+            var calls = Enumerable.Range(0, 2).Select(_ => Task.Run(() => { start.SignalAndWait(); return RedisManager.GetRedisManager(); })).ToArray();
+            Assert.Single(calls.Select(call => call.Result).Distinct());
         }
 
         [Fact]
