@@ -223,7 +223,8 @@ namespace CYSAREX.Connector.Wrappers.TsCloudClient
                     string.IsNullOrWhiteSpace(ownpc))
                     return;
 
-                // .Result blocks the calling thread until the service answers.
+                // GetResult blocks the calling thread until the service answers, and throws the
+                // service's own exception, so a refusal reaches the catch below.
                 var output = _client.TsConnectorAccessGetAsync(
                         null,
                         remoteRaceCode,
@@ -232,7 +233,7 @@ namespace CYSAREX.Connector.Wrappers.TsCloudClient
                         ownpc,
                         TsConnectorParameters.Version,
                         ConnectionStartUtcTime)
-                    .Result;
+                    .GetAwaiter().GetResult();
 
                 _token = output.Token;
 

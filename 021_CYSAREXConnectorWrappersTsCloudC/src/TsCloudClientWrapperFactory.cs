@@ -7,8 +7,12 @@ namespace CYSAREX.Connector.Wrappers.TsCloudClient
     public class TsCloudClientWrapperFactory
     {
         private static ITsCloudClientWrapper _instance;
+        private static readonly object ThisLock = new object();
 
-        public static ITsCloudClientWrapper GetWrapper() => _instance ?? (_instance = new TsCloudClientWrapper());
+        public static ITsCloudClientWrapper GetWrapper()
+        {
+            lock (ThisLock) return _instance ?? (_instance = new TsCloudClientWrapper());
+        }
 
         public static void SetWrapper(ITsCloudClientWrapper newWrapper)
         {

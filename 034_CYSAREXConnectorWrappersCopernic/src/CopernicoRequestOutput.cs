@@ -1,6 +1,7 @@
 /*
- * Models the endpoint's JSON reply and judges it. A result succeeds only when its code equals 1;
- * otherwise ThrowIfNotSuccess raises HttpRequestException carrying the reply's message.
+ * Models the endpoint's JSON reply and judges it. A result succeeds only when its code equals 1, so
+ * an empty reply or one without a result fails; ThrowIfNotSuccess then raises HttpRequestException
+ * carrying the reply's message, if any.
  */
 using CYSAREX.Connector.Models;
 
@@ -21,14 +22,14 @@ namespace CYSAREX.Connector.Wrappers.Copernico
 	{
 		public static bool Success(this CopernicoRequestOutput output)
 		{
-			return output.result.code == 1;
+			return output?.result?.code == 1;
 		}
 
 		public static void ThrowIfNotSuccess(this CopernicoRequestOutput output)
 		{
 			if (!output.Success())
 			{
-				throw new System.Net.Http.HttpRequestException(output.result.message);
+				throw new System.Net.Http.HttpRequestException(output?.result?.message);
 			}
 		}
 	}

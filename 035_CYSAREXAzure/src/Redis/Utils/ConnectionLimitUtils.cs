@@ -33,12 +33,12 @@ namespace CYSAREX.Azure.Redis.Utils
         ConnectionLimitUtils()
         {
             Observable.Interval(TimeSpan.FromSeconds(1))
-                .Subscribe(x => _operations = 0);
+                .Subscribe(x => Interlocked.Exchange(ref _operations, 0));
         }
 
         public void check()
         {
-            _operations++;
+            Interlocked.Increment(ref _operations);
 
             // With a limit of 100, the 101st call within one second waits here until the next
             // reset.
