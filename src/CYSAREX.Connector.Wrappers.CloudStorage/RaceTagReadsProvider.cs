@@ -30,8 +30,7 @@ namespace CYSAREX.Connector.Wrappers.CloudStorage
         {
             try
             {
-                TableContinuationToken portableTableToken = token;
-                return PaginatedQuery(new TableQuery<RaceTagReadsTableEntity>().Where(filter), portableTableToken, sharedAccessSignature);
+                return PaginatedQuery(new TableQuery<RaceTagReadsTableEntity>().Where(filter), token, sharedAccessSignature);
             }
             catch (Exception e)
             {
@@ -99,16 +98,9 @@ namespace CYSAREX.Connector.Wrappers.CloudStorage
     {
         public static TagReadTsModel ToModel(this RaceTagReadsProvider.RaceTagReadsTableEntity data)
         {
-            var tipoLectura = data.TipoLectura;
-            var hora = data.Hora;
-            var antena = data.Antena;
-            var chip = data.Chip;
-            var raceCode = data.RaceCode;
-            var timingPoint = data.TimingPoint;
-
             // The arguments are positional, so their order must follow the TagReadTsModel
             // constructor.
-            return new TagReadTsModel(tipoLectura, hora, data.HoraUTC, chip, timingPoint, raceCode, data.ParsePayload(), antena);
+            return new TagReadTsModel(data.TipoLectura, data.Hora, data.HoraUTC, data.Chip, data.TimingPoint, data.RaceCode, data.ParsePayload(), data.Antena);
         }
 
         public static Dictionary<string, string> ParsePayload(this RaceTagReadsProvider.RaceTagReadsTableEntity data)
