@@ -212,7 +212,7 @@ namespace CYSAREX.Connector.Wrappers.TsCloudClient
                     .GetRemoteSessionInfo()
                     .RemoteRaceCode;
 
-                var ownpc = ZenvovikConfigurationManagerFactory
+                var zenvovikUser = ZenvovikConfigurationManagerFactory
                     .GetManager()
                     .GetConfiguration()
                     .SmUser;
@@ -220,7 +220,7 @@ namespace CYSAREX.Connector.Wrappers.TsCloudClient
                 // Without both values there is nothing to sign in with. Returning leaves the token
                 // empty, so the login loop tries again on its next tick.
                 if (string.IsNullOrWhiteSpace(remoteRaceCode) ||
-                    string.IsNullOrWhiteSpace(ownpc))
+                    string.IsNullOrWhiteSpace(zenvovikUser))
                     return;
 
                 // GetResult blocks the calling thread until the service answers, and throws the
@@ -230,7 +230,7 @@ namespace CYSAREX.Connector.Wrappers.TsCloudClient
                         remoteRaceCode,
                         Environment.OSVersion.VersionString,
                         Environment.MachineName + "\\" + Environment.UserName,
-                        ownpc,
+                        zenvovikUser,
                         TsConnectorParameters.Version,
                         ConnectionStartUtcTime)
                     .GetAwaiter().GetResult();
