@@ -24,8 +24,8 @@ namespace CYSAREX.Connector.Actions.Device
     {
         public DeviceEntity Device { get; }
         /// <summary>
-        /// LocalRewindTaskOfDeviceAction sends this token with every page request to the reader and
-        /// never replaces it.
+        /// LocalRewindTaskOfDeviceAction sends this token with the first page request; each later
+        /// request carries the token that the previous page returned.
         /// </summary>
         public Guid ContinuationToken { get; }
 

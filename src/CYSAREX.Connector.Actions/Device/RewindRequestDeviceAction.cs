@@ -16,8 +16,8 @@ namespace CYSAREX.Connector.Actions.Device
         public void Execute(RewindRequestDeviceActionArguments rewindData)
         {
             var device = DeviceManagerFactory.GetManager().GetDevice(rewindData.DeviceId);
-            // The filter is built before the device lookup, so an unknown device id simply
-            // returns.
+            // The filter is built before the null check, so an unknown device id returns with the
+            // filter unused.
             DeviceEntityRewindData data = new DeviceEntityRewindData();
             data.AddFilter(rewindData.SelectedTimingPointId, rewindData.From, rewindData.To, rewindData.Offset);
 
