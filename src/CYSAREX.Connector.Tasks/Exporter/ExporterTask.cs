@@ -32,18 +32,18 @@ namespace CYSAREX.Connector.Tasks.Exporter
                     var moment = TagReadToExportQueueManagerFactory.GetManager().GetMoment(250);
 
                     // Insert Tag Reads
-                    ((IExporterWrapper) RacetecChipsTimeWrapperManager.GetWrapper()).InsertChipTime(moment);
-                    ((IExporterWrapper) CsvChipsTimeWrapperManager.GetWrapper()).InsertChipTime(moment);
-                    ((IExporterWrapper) SocketChipsTimeWrapperManager.GetWrapper()).InsertChipTime(moment);
-                    ((IExporterWrapper) CronometrarChipsTimeWrapperManager.GetWrapper()).InsertChipTime(moment);
-                    ((IExporterWrapper) CopernicoChipsTimeWrapperManager.GetWrapper()).InsertChipTime(moment);
+                    RacetecChipsTimeWrapperManager.GetWrapper().InsertChipTime(moment);
+                    CsvChipsTimeWrapperManager.GetWrapper().InsertChipTime(moment);
+                    SocketChipsTimeWrapperManager.GetWrapper().InsertChipTime(moment);
+                    CronometrarChipsTimeWrapperManager.GetWrapper().InsertChipTime(moment);
+                    CopernicoChipsTimeWrapperManager.GetWrapper().InsertChipTime(moment);
 
                     // Exports
-                    ((IExporterWrapper) RacetecChipsTimeWrapperManager.GetWrapper()).Export();
-                    ((IExporterWrapper) CsvChipsTimeWrapperManager.GetWrapper()).Export();
-                    ((IExporterWrapper) SocketChipsTimeWrapperManager.GetWrapper()).Export();
-                    ((IExporterWrapper) CronometrarChipsTimeWrapperManager.GetWrapper()).Export();
-                    ((IExporterWrapper) CopernicoChipsTimeWrapperManager.GetWrapper()).Export();
+                    RacetecChipsTimeWrapperManager.GetWrapper().Export();
+                    CsvChipsTimeWrapperManager.GetWrapper().Export();
+                    SocketChipsTimeWrapperManager.GetWrapper().Export();
+                    CronometrarChipsTimeWrapperManager.GetWrapper().Export();
+                    CopernicoChipsTimeWrapperManager.GetWrapper().Export();
                 }
                 catch (Exception e)
                 {
