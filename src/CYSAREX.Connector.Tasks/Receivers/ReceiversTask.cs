@@ -57,7 +57,7 @@ namespace CYSAREX.Connector.Tasks.Receivers
                         // Taken over the whole group before duplicates are filtered out, so a
                         // rejected read can still move LastMoment. Example: reads at 10:00:01 and
                         // 10:00:05, where the second is a duplicate, still give 10:00:05.
-                        var dtm = g.Max(t => t.TagRead.Moment);
+                        var lastMoment = g.Max(t => t.TagRead.Moment);
                         // Accepted reads paired with their chip hash; every later step uses only
                         // this list, so a read left out of it is neither counted nor exported.
                         var tags = new List<Tuple<TagReadTsModel, long>>();
@@ -106,9 +106,9 @@ namespace CYSAREX.Connector.Tasks.Receivers
 
                             // LastMoment only moves forward, so an older batch maximum never
                             // overwrites a newer stored moment.
-                            if (device.TagReadStatsInfo.LastMoment.Ticks <= dtm.Ticks)
+                            if (device.TagReadStatsInfo.LastMoment.Ticks <= lastMoment.Ticks)
                             {
-                                device.TagReadStatsInfo.LastMoment = dtm;
+                                device.TagReadStatsInfo.LastMoment = lastMoment;
                             }
                         }
 
@@ -130,9 +130,9 @@ namespace CYSAREX.Connector.Tasks.Receivers
 
                             // Same forward-only rule as the device's LastMoment, using the same
                             // group maximum.
-                            if (timingPoint.TagReadStatsInfo.LastMoment.Ticks <= dtm.Ticks)
+                            if (timingPoint.TagReadStatsInfo.LastMoment.Ticks <= lastMoment.Ticks)
                             {
-                                timingPoint.TagReadStatsInfo.LastMoment = dtm;
+                                timingPoint.TagReadStatsInfo.LastMoment = lastMoment;
                             }
                         }
 
