@@ -33,11 +33,11 @@ namespace CYSAREX.DiscoveryEngine
 
         private void ReceiveCallback(IAsyncResult ar)
         {
-            var u = (UdpClient)ar.AsyncState;
+            var client = (UdpClient)ar.AsyncState;
 
             var endPoint = new IPEndPoint(IPAddress.Any, 0);
 
-            var receiveBytes = u.EndReceive(ar, ref endPoint);
+            var receiveBytes = client.EndReceive(ar, ref endPoint);
 
             // This returns before the try block, so its finally never runs: an empty datagram, or
             // a missing success callback, queues the next receive here before returning.

@@ -42,15 +42,15 @@ namespace CYSAREX.DiscoveryEngine
 
             // Binds locally to the target port plus one, for example 8889 for the default 8888, so
             // it differs from the port a receiver on this machine binds.
-            var s = new UdpClient(targetEndPoint.Port+1);
+            var client = new UdpClient(targetEndPoint.Port+1);
 
             try
             {
-                s.Send(sendBytes, sendBytes.Length, targetEndPoint);
+                client.Send(sendBytes, sendBytes.Length, targetEndPoint);
             }
             finally
             {
-                s.Close();
+                client.Close();
             }
         }
 
