@@ -26,9 +26,9 @@ namespace CYSAREX.Connector.Wrappers.Discovery
                         DiscoveryManagerFactory.GetManager().Add(info);
                     }
                 },
-                (s, exception) =>
+                (rawString, exception) =>
                 {
-                    Logger.Error(s, exception);
+                    Logger.Error(rawString, exception);
                 });
         }
     }
