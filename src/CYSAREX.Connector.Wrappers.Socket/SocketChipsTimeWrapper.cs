@@ -45,10 +45,10 @@ namespace CYSAREX.Connector.Wrappers.Socket
                 .GetConfiguration();
             // This is true only when no active TCP listener on the machine uses the configured
             // port, so the throw below fires when the port is taken.
-            var universalPortDetectedInUse = IPGlobalProperties.GetIPGlobalProperties()
+            var isPortFree = IPGlobalProperties.GetIPGlobalProperties()
                 .GetActiveTcpListeners().All(endpoint => endpoint.Port != sockConfig.SocketPort);
 
-            if (!universalPortDetectedInUse)
+            if (!isPortFree)
             {
                 throw new Exception(MultilangHelper.GetValue("tsconnector.error.puertoocupado"));
             }
