@@ -2,7 +2,6 @@
  * Keeps one static registry of reader wrappers, keyed by host plus timing point id, that every
  * handler in the process shares for adding, finding and disposing wrappers.
  */
-using System;
 using System.Collections.Generic;
 
 namespace CYSAREX.Connector.Wrappers.TsRexClient
@@ -53,7 +52,7 @@ namespace CYSAREX.Connector.Wrappers.TsRexClient
                 return;
             }
 
-            ((IDisposable) Instances[key]).Dispose();
+            Instances[key].Dispose();
             Instances.Remove(key);
         }
     }
