@@ -235,12 +235,7 @@ namespace CYSAREX.Connector.Wrappers.TsRexClient
                     Type = (DeviceType) result.Info.Type,
                 };
 
-                // The event takes local copies of the device and connection id as they are at this
-                // moment.
-                DeviceEntity device = _device;
-                Guid connectionId = _connectionId;
-
-                TsRexEvents.RaiseAuthorizeRecevied(new TsRexEvents.AuthorizeReceivedArguments(_deviceInfo, connectionId, device));
+                TsRexEvents.RaiseAuthorizeRecevied(new TsRexEvents.AuthorizeReceivedArguments(_deviceInfo, _connectionId, _device));
             }
             catch(SwaggerException e)
             {
