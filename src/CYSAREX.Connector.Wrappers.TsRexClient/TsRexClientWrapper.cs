@@ -250,12 +250,12 @@ namespace CYSAREX.Connector.Wrappers.TsRexClient
         {
             try
             {
-                RewindGetOutput task = _client.Rewind2Async(_token.Value, continuationToken).Result;
+                RewindGetOutput result = _client.Rewind2Async(_token.Value, continuationToken).Result;
                 // Connected is set true after a successful fetch and false on failure, and the
                 // exception is then rethrown to the caller.
                 Connected = true;
 
-                return task;
+                return result;
             }
             catch(Exception e)
             {
