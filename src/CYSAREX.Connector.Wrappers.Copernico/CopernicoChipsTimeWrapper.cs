@@ -200,9 +200,7 @@ namespace CYSAREX.Connector.Wrappers.Copernico
 				{
 					var content = response.Content.ReadAsStringAsync().Result;
 
-					var result = JsonConvert.DeserializeObject<CopernicoRequestOutput>(content);
-
-					return result;
+					return JsonConvert.DeserializeObject<CopernicoRequestOutput>(content);
 				}
 				else
 				{
