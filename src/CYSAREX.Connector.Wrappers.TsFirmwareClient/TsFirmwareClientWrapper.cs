@@ -48,7 +48,7 @@ namespace CYSAREX.Connector.Wrappers.TsFirmwareClient
 
             _client = new v1Client()
             {
-                BaseUrl = $@"http://" + host + @":80"
+                BaseUrl = "http://" + host + ":80"
             };
 
             // Must be created before the first Authorize, because that call sends the helper's
