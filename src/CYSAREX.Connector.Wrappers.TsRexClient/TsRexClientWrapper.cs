@@ -235,12 +235,7 @@ namespace CYSAREX.Connector.Wrappers.TsRexClient
                     Type = (DeviceType) result.Info.Type,
                 };
 
-                // The event takes local copies of the device and connection id as they are at this
-                // moment.
-                DeviceEntity device = _device;
-                Guid connectionId = _connectionId;
-
-                TsRexEvents.RaiseAuthorizeRecevied(new TsRexEvents.AuthorizeReceivedArguments(_deviceInfo, connectionId, device));
+                TsRexEvents.RaiseAuthorizeRecevied(new TsRexEvents.AuthorizeReceivedArguments(_deviceInfo, _connectionId, _device));
             }
             catch(SwaggerException e)
             {
@@ -255,12 +250,12 @@ namespace CYSAREX.Connector.Wrappers.TsRexClient
         {
             try
             {
-                RewindGetOutput task = _client.Rewind2Async(_token.Value, continuationToken).Result;
+                RewindGetOutput result = _client.Rewind2Async(_token.Value, continuationToken).Result;
                 // Connected is set true after a successful fetch and false on failure, and the
                 // exception is then rethrown to the caller.
                 Connected = true;
 
-                return task;
+                return result;
             }
             catch(Exception e)
             {
