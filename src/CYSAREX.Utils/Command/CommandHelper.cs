@@ -69,14 +69,12 @@ namespace CYSAREX.Utils.Command
 
         public static string ExecWithOutput(string command, int limit = 0)
         {
-            var result = Execute(command, out string _, limit);
-            return result;
+            return Execute(command, out string _, limit);
         }
 
         public static string ExecWithOutput(string command, out string error, int limit = 0)
         {
-            var result = Execute(command, out error, limit);
-            return result;
+            return Execute(command, out error, limit);
         }
     }
 }
