@@ -9,11 +9,11 @@ namespace CYSAREX.Utils.Cypher
     {
         public static string Encrypt<T>(string value, string password, string salt) where T : SymmetricAlgorithm, new()
         {
-            var vectorBytes = Encoding.Unicode.GetBytes(salt);
-            using var saltBytes = new Rfc2898DeriveBytes(password, vectorBytes);
+            var saltBytes = Encoding.Unicode.GetBytes(salt);
+            using var deriveBytes = new Rfc2898DeriveBytes(password, saltBytes);
             using var symmetricKey = new T();
-            var keyBytes = saltBytes.GetBytes(symmetricKey.KeySize >> 3);
-            var initVectorBytes = saltBytes.GetBytes(symmetricKey.BlockSize >> 3);
+            var keyBytes = deriveBytes.GetBytes(symmetricKey.KeySize >> 3);
+            var initVectorBytes = deriveBytes.GetBytes(symmetricKey.BlockSize >> 3);
             using var encryptor = symmetricKey.CreateEncryptor(keyBytes, initVectorBytes);
 
             using (var memoryStream = new MemoryStream())
@@ -31,11 +31,11 @@ namespace CYSAREX.Utils.Cypher
 
         public static string Decrypt<T>(string text, string password, string salt) where T : SymmetricAlgorithm, new()
         {
-            var vectorBytes = Encoding.Unicode.GetBytes(salt);
-            using var saltBytes = new Rfc2898DeriveBytes(password, vectorBytes);
+            var saltBytes = Encoding.Unicode.GetBytes(salt);
+            using var deriveBytes = new Rfc2898DeriveBytes(password, saltBytes);
             using var symmetricKey = new T();
-            var keyBytes = saltBytes.GetBytes(symmetricKey.KeySize >> 3);
-            var initVectorBytes = saltBytes.GetBytes(symmetricKey.BlockSize >> 3);
+            var keyBytes = deriveBytes.GetBytes(symmetricKey.KeySize >> 3);
+            var initVectorBytes = deriveBytes.GetBytes(symmetricKey.BlockSize >> 3);
             using var decryptor = symmetricKey.CreateDecryptor(keyBytes, initVectorBytes);
 
             using (var memoryStream = new MemoryStream(Convert.FromBase64String(text)))
