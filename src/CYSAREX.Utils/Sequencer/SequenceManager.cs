@@ -52,9 +52,9 @@ namespace CYSAREX.Utils.Sequencer
                 }
                 for (var i = 1; i < _sequences.Count; i++)
                 {
-                    var seqPorg = _sequences[i - 1];
+                    var seqPrev = _sequences[i - 1];
                     var seq = _sequences[i];
-                    result.Add(new SequenceClear { Skip = seqPorg.End, Take = seq.Start - seqPorg.End - _interval });
+                    result.Add(new SequenceClear { Skip = seqPrev.End, Take = seq.Start - seqPrev.End - _interval });
                 }
             }
 
