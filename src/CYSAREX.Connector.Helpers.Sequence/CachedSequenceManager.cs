@@ -95,15 +95,15 @@ namespace CYSAREX.Connector.Helpers.Sequence
 
                 for (var i = 1; i < _sequences.Count; i++)
                 {
-                    var a = _sequences[i - 1];
-                    var b = _sequences[i];
+                    var previous = _sequences[i - 1];
+                    var next = _sequences[i];
 
                     // For ranges 1–3 and 7–9 this gives Skip 3 and Take 3, meaning the values 4, 5
                     // and 6 are missing.
                     clears.Add(new SequenceClear
                     {
-                        Skip = a.End,
-                        Take = b.Start - a.End - 1
+                        Skip = previous.End,
+                        Take = next.Start - previous.End - 1
                     });
                 }
 
