@@ -53,10 +53,10 @@ namespace CYSAREX.Connector.Wrappers.Base.Exporter
 
         protected UserSessionEntity SessionUserInfo => UserSessionManagerFactory.GetManager().GetSessionUserInfo();
         
-        protected void UpdateQueue(List<TagReadToExportQueueItemEntity> data, bool flagActivated, bool filterTypeTwo = false)
+        protected void UpdateQueue(List<TagReadToExportQueueItemEntity> data, bool inUse, bool filterTypeTwo = false)
         {
             // When export is off, the backlog is discarded and data is ignored.
-            if (!flagActivated)
+            if (!inUse)
             {
                 if (_queue.Any()) lock (_locker) _queue.Clear();
                 return;
@@ -68,7 +68,7 @@ namespace CYSAREX.Connector.Wrappers.Base.Exporter
                     : data).ForEach(_queue.Enqueue);
         }
 
-        protected void ExportQueue(Action<List<TagReadToExportQueueItemEntity>> inserterAction, bool flagActivated)
+        protected void ExportQueue(Action<List<TagReadToExportQueueItemEntity>> inserterAction, bool inUse)
         {
             var stopwatch = new Stopwatch();
             var items = new List<TagReadToExportQueueItemEntity>();
@@ -96,7 +96,7 @@ namespace CYSAREX.Connector.Wrappers.Base.Exporter
                 Logger.Error(e.Message, e);
                 // Enqueue appends, so a failed batch is retried after everything already queued.
                 // If export is off, the backlog is cleared instead and the batch is lost.
-                UpdateQueue(items, flagActivated);
+                UpdateQueue(items, inUse);
                 if (_fails++ > 50) { _fails = 0; }
             }
             finally
