@@ -95,8 +95,8 @@ namespace CYSAREX.Connector.Wrappers.Racetec.ChipsTime
 
             // An empty batch leaves the builder empty, and Remove then throws
             // ArgumentOutOfRangeException, so a batch needs at least one item.
-            var q = string.Format(Query, values.ToString().Remove(0, 1));
-            DatabaseHandlerManager.GetHandler().GetRacetecDb().Insert(q);
+            var completeQuery = string.Format(Query, values.ToString().Remove(0, 1));
+            DatabaseHandlerManager.GetHandler().GetRacetecDb().Insert(completeQuery);
         }
     }
 }
