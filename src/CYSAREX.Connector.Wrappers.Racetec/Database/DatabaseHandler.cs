@@ -16,12 +16,12 @@ namespace CYSAREX.Connector.Wrappers.Racetec.Database
         private SqlDatabaseConnector _dbRacetec;
         private SqlDatabaseConnector _dbRtSys;
 
-        private static void SetConnectionString(SqlDatabaseConnector dbHandler, string dataBaseName, RacetecConfigurationEntity data)
+        private static void SetConnectionString(SqlDatabaseConnector connector, string dataBaseName, RacetecConfigurationEntity data)
         {
             // A trusted connection uses Windows integrated security and no credentials; otherwise
             // the configured user id and password are sent as a SQL login.
             var connectionString = data.TrustedConnection ? $"server={data.Server};Integrated Security=true;Database={dataBaseName}" : $"server={data.Server};Integrated Security=false;Database={dataBaseName};user id={data.UserId};password={data.Password}";
-            dbHandler.SetConnectionString(connectionString);
+            connector.SetConnectionString(connectionString);
         }
 
         public SqlDatabaseConnector GetRacetecDb()
