@@ -8,9 +8,9 @@ namespace CYSAREX.Connector.Wrappers.Cronometrar.Database
     {
         private SqlDatabaseConnector _db;
 
-        private static void SetConnectionString(SqlDatabaseConnector dbHandler, CronometrarConfigurationEntity data)
+        private static void SetConnectionString(SqlDatabaseConnector connector, CronometrarConfigurationEntity data)
         {
-            dbHandler.SetConnectionString(data.CronometrarConnectionString);
+            connector.SetConnectionString(data.CronometrarConnectionString);
         }
 
         public SqlDatabaseConnector GetDb()
