@@ -102,7 +102,7 @@ namespace CYSAREX.Connector.Events {
 		}
 
 		public static event EventHandler<AuthorizeReceivedArguments> OnAuthorizeReceived;
-		public static void RaiseAuthorizeRecevied(AuthorizeReceivedArguments data) {
+		public static void RaiseAuthorizeReceived(AuthorizeReceivedArguments data) {
 			OnAuthorizeReceived?.Invoke(null, data);
 		}
 	}

@@ -231,7 +231,7 @@ namespace CYSAREX.Connector.Wrappers.TsFirmwareClient
                     UniqueId = result.Info.UniqueId!.Value,
                     Type = result.Info.Type
                 };
-                TsFirmwareEvents.RaiseAuthorizeRecevied(
+                TsFirmwareEvents.RaiseAuthorizeReceived(
                     new TsFirmwareEvents.AuthorizeReceivedArguments(_deviceInfo, _connectionId, _device));
             }
             catch (SwaggerException e)

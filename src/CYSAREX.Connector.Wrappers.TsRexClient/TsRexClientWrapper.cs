@@ -235,7 +235,7 @@ namespace CYSAREX.Connector.Wrappers.TsRexClient
                     Type = (DeviceType) result.Info.Type,
                 };
 
-                TsRexEvents.RaiseAuthorizeRecevied(new TsRexEvents.AuthorizeReceivedArguments(_deviceInfo, _connectionId, _device));
+                TsRexEvents.RaiseAuthorizeReceived(new TsRexEvents.AuthorizeReceivedArguments(_deviceInfo, _connectionId, _device));
             }
             catch(SwaggerException e)
             {

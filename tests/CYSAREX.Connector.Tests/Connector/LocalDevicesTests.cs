@@ -262,7 +262,7 @@ namespace CYSAREX.Connector.Tests.Connector
             connections.AddConnection(connection);
             try
             {
-                TsRexEvents.RaiseAuthorizeRecevied(new TsRexEvents.AuthorizeReceivedArguments(new TsRexClient.v1.DeviceInfoTsModel
+                TsRexEvents.RaiseAuthorizeReceived(new TsRexEvents.AuthorizeReceivedArguments(new TsRexClient.v1.DeviceInfoTsModel
                     { UniqueId = Guid.NewGuid(), Name = "Reader", Type = TsRexClient.v1.DeviceType._20 }, connection.Id, null));
             }
             finally
