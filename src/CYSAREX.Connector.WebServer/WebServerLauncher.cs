@@ -27,7 +27,7 @@ namespace CYSAREX.Connector.WebServer
             urls.ForEach((host) =>
             {
                 Logger.DebugFormat("\t Options.Url.Add -> {0}", host);
-                AddRouteRoule(host);
+                AddUrlAcl(host);
                 options.Urls.Add(host);
             });
 
@@ -43,7 +43,7 @@ namespace CYSAREX.Connector.WebServer
             }
         }
 
-        private static void AddRouteRoule(string url)
+        private static void AddUrlAcl(string url)
         {
             CommandHelper.Exec("netsh http delete urlacl url=" + url, 0);
             CommandHelper.Exec("netsh http add urlacl url=" + url + " listen=yes user=Todos", 0);
