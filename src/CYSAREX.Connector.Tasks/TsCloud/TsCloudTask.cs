@@ -46,10 +46,10 @@ namespace CYSAREX.Connector.Tasks.TsCloud
             TsCloudEvents.OnSyncRequestCompleteReceived -= OnSyncRequestCompleteReceived;
         }
 
-        private static void OnTagReadsReceived(object sender, TsCloudEvents.TagReadsReceivedArguments tagReadReceviedData)
+        private static void OnTagReadsReceived(object sender, TsCloudEvents.TagReadsReceivedArguments tagReadsReceivedData)
         {
             // A null result is ignored; an empty list passes through and forwards nothing.
-            if (tagReadReceviedData.Result == null)
+            if (tagReadsReceivedData.Result == null)
             {
                 return;
             }
@@ -58,7 +58,7 @@ namespace CYSAREX.Connector.Tasks.TsCloud
 
             // Groups reads by device UniqueId; the group's first item supplies the Name used for
             // matching, so later items with another Name are matched by the first one's Name.
-            tagReadReceviedData.Result.GroupBy(x => x.DeviceInfo.UniqueId).ForEach(dg =>
+            tagReadsReceivedData.Result.GroupBy(x => x.DeviceInfo.UniqueId).ForEach(dg =>
             {
                 TsCloudClient.v1.DeviceInfoTsModel deviceInfo = dg.First().DeviceInfo;
                 // A local device must match both UniqueId and Name, and several may match, one per
@@ -68,7 +68,7 @@ namespace CYSAREX.Connector.Tasks.TsCloud
                 // Items without a Pointer, or whose pointer SequenceManager.AddValue rejects, are
                 // dropped together with all their reads.
                 dg
-                    .Where(x => x.Pointer.HasValue && tagReadReceviedData.SequenceManager.AddValue(x.Pointer.Value))
+                    .Where(x => x.Pointer.HasValue && tagReadsReceivedData.SequenceManager.AddValue(x.Pointer.Value))
                     .SelectMany(y =>
                     {
                         // Each item numbers its reads in a block of 10000, e.g. Pointer 7 gives
