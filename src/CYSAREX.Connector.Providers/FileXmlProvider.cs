@@ -55,10 +55,10 @@ namespace CYSAREX.Connector.Providers
 
         protected void SaveFile()
         {
-            XmlSerializer deserializer = new XmlSerializer(typeof(TContent));
+            XmlSerializer serializer = new XmlSerializer(typeof(TContent));
             // The StreamWriter truncates and overwrites any existing file.
             using (StreamWriter textWriter = new StreamWriter(Path.Combine(TsConnectorParameters.ConfigFolder, FileName)))
-                deserializer.Serialize(textWriter, Data);
+                serializer.Serialize(textWriter, Data);
         }
 
 
