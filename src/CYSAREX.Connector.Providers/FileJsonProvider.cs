@@ -59,9 +59,9 @@ namespace CYSAREX.Connector.Providers
             {
                 using (StreamReader sr = new StreamReader(Path.Combine(TsConnectorParameters.ConfigFolder,FileName)))
                 {
-                    var line = sr.ReadToEnd();
+                    var json = sr.ReadToEnd();
                     sr.Close();
-                    Data = JsonConvert.DeserializeObject<TContent>(line);
+                    Data = JsonConvert.DeserializeObject<TContent>(json);
                 }
             }
             catch (Exception e)
