@@ -15,7 +15,7 @@ using CYSAREX.Connector.Providers.TagReadReceivedQueue;
 
 namespace CYSAREX.Connector.Providers.Managers.TagReadReceivedQueue
 {
-  public class TagReadReceivedReceivedQueueManager : ITagReadReceivedQueueManager
+  public class TagReadReceivedQueueManager : ITagReadReceivedQueueManager
   {
     private static ConcurrentQueue<TagReadReceivedQueueItemEntity> Value
     {
@@ -67,7 +67,7 @@ namespace CYSAREX.Connector.Providers.Managers.TagReadReceivedQueue
 
   public static class TagReadReceivedQueueManagerFactory
   {
-    private static ITagReadReceivedQueueManager _manager = new TagReadReceivedReceivedQueueManager();
+    private static ITagReadReceivedQueueManager _manager = new TagReadReceivedQueueManager();
 
     public static ITagReadReceivedQueueManager GetManager() => _manager;
     public static void SetManager(ITagReadReceivedQueueManager newManager) => _manager = newManager;
