@@ -39,10 +39,10 @@ namespace CYSAREX.Connector.Providers.Managers.TagReadReceivedQueue
     {
       // For example, 3 queued with max 10 gives 3, and 50 queued with max 10 gives the oldest 10
       // in arrival order. A max of zero or less yields an empty list.
-      var result = Math.Min(Value.Count, max);
+      var remaining = Math.Min(Value.Count, max);
       var results = new List<TagReadReceivedQueueItemEntity>();
 
-      while (result > 0 && Value.Any())
+      while (remaining > 0 && Value.Any())
       {
         // TryDequeue fails if another consumer took the last item after Any returned true, and the
         // batch then stops short.
@@ -50,7 +50,7 @@ namespace CYSAREX.Connector.Providers.Managers.TagReadReceivedQueue
           break;
 
         results.Add(item);
-        result--;
+        remaining--;
       }
 
       return results;

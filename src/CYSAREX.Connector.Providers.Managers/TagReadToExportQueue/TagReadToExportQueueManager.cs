@@ -44,10 +44,10 @@ namespace CYSAREX.Connector.Providers.Managers.TagReadToExportQueue
       // The batch is capped at max and at the count seen now. For example, 5 queued with max 100
       // gives at most 5, and items added during the loop wait for the next call. A max of zero or
       // less returns an empty list.
-      var result = Math.Min(Value.Count, max);
+      var remaining = Math.Min(Value.Count, max);
       var results = new List<TagReadToExportQueueItemEntity>();
 
-      while (result > 0 && Value.Any())
+      while (remaining > 0 && Value.Any())
       {
         // Another consumer may empty the queue between Any and TryDequeue, and the loop then ends
         // with what it has collected.
@@ -55,7 +55,7 @@ namespace CYSAREX.Connector.Providers.Managers.TagReadToExportQueue
           break;
 
         results.Add(item);
-        result--;
+        remaining--;
       }
 
       return results;
