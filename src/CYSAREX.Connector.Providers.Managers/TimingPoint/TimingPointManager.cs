@@ -82,11 +82,11 @@ namespace CYSAREX.Connector.Providers.Managers.TimingPoint
 
     public void RemoveTimingPoint(Guid timingPointId)
     {
-      var tinmingpoint = GetTimingPoint(timingPointId);
+      var timingPoint = GetTimingPoint(timingPointId);
       lock (ThisLock)
       {
         // If no point has that id, Remove receives null and the list stays unchanged.
-        Values.Remove(tinmingpoint);
+        Values.Remove(timingPoint);
       }
     }
     
