@@ -15,26 +15,26 @@ namespace CYSAREX.Connector.Providers.Managers.CopernicoSession
         {
             // Read-change-write: the stored entity is fetched, one field is set, and it is stored
             // again through the setter.
-            var helper = Value;
-            helper.CopernicoUse = copernicoUse;
-            Value = helper;
+            var value = Value;
+            value.CopernicoUse = copernicoUse;
+            Value = value;
         }
 
         public void UpdateCopernicoName(string copernicoName)
         {
-            var helper = Value;
-            helper.CopernicoName = copernicoName;
-            Value = helper;
+            var value = Value;
+            value.CopernicoName = copernicoName;
+            Value = value;
         }
 
         public void UpdateCopernicoExportStats(long sent, long total)
         {
-            var helper = Value;
+            var value = Value;
             // Sent and Total are set together, so a reader gets both counters from the same
             // update.
-            helper.Sent = sent;
-            helper.Total = total;
-            Value = helper;
+            value.Sent = sent;
+            value.Total = total;
+            Value = value;
         }
 
         public CopernicoSessionEntity GetCopernicoSessionInfo()
