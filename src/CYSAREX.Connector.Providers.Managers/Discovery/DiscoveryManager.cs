@@ -146,9 +146,8 @@ namespace CYSAREX.Connector.Providers.Managers.Discovery
                 // catch block as false.
                 using (var ping = new Ping())
                 {
-                    var isConnected = IPAddress.IsLoopback(ip) ? false : ping.Send(ip, 250, new byte[32], new PingOptions(1, true))?.Status == IPStatus.Success;
-                    result = isConnected;
-                    return isConnected;
+                    result = IPAddress.IsLoopback(ip) ? false : ping.Send(ip, 250, new byte[32], new PingOptions(1, true))?.Status == IPStatus.Success;
+                    return result;
                 }
             }
             catch (Exception)
