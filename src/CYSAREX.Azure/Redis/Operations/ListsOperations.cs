@@ -967,11 +967,11 @@ namespace CYSAREX.Azure.Redis.Operations
         {
             // The string overload has already copied the range into a list, so the read is
             // finished before any item is deserialized.
-            ICollection<string> serizlizedCollection = redis.GetListItemRange(key, start, stop);
+            ICollection<string> serializedCollection = redis.GetListItemRange(key, start, stop);
             // Select with the DeserializeObject<T> method group converts each text in head-to-tail
             // order, and ToList runs the conversion immediately. A failure on any item therefore
             // throws here, and no partial collection is returned.
-            return serizlizedCollection.Select(SerializeUtils.DeserializeObject<T>).ToList();
+            return serializedCollection.Select(SerializeUtils.DeserializeObject<T>).ToList();
         }
 
         /// <summary>
@@ -987,10 +987,10 @@ namespace CYSAREX.Azure.Redis.Operations
         {
             // Awaits the text range first, so deserialization only begins once the whole range has
             // arrived.
-            ICollection<string> serizlizedCollection = await redis.GetListItemRangeAsync(key, start, stop);
+            ICollection<string> serializedCollection = await redis.GetListItemRangeAsync(key, start, stop);
             // Converts the items in their list order into a new List<T>. Any item that fails to
             // convert faults the returned task.
-            return serizlizedCollection.Select(SerializeUtils.DeserializeObject<T>).ToList();
+            return serializedCollection.Select(SerializeUtils.DeserializeObject<T>).ToList();
         }
 
         /// <summary>

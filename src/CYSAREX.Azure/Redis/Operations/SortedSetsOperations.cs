@@ -382,8 +382,8 @@ namespace CYSAREX.Azure.Redis.Operations
             ConnectionLimitUtils.Check();
             // Awaits the entries with their scores before GetValues converts them into the
             // dictionary.
-            var sortedSetEntry = await redis.GetDatabase().SortedSetRangeByRankWithScoresAsync(key, first, last, order.GetRedisOrderOption());
-            return sortedSetEntry.GetValues();
+            var sortedSetEntries = await redis.GetDatabase().SortedSetRangeByRankWithScoresAsync(key, first, last, order.GetRedisOrderOption());
+            return sortedSetEntries.GetValues();
         }
 
         /// <summary>
@@ -471,8 +471,8 @@ namespace CYSAREX.Azure.Redis.Operations
         {
             ConnectionLimitUtils.Check();
             // Awaited into a local so GetValues works on the returned values.
-            var raedisValues = await redis.GetDatabase().SortedSetRangeByScoreAsync(key, min, max, Exclude.None, order.GetRedisOrderOption(), skip, take);
-            return raedisValues.GetValues();
+            var redisValues = await redis.GetDatabase().SortedSetRangeByScoreAsync(key, min, max, Exclude.None, order.GetRedisOrderOption(), skip, take);
+            return redisValues.GetValues();
         }
 
         /// <summary>
@@ -520,8 +520,8 @@ namespace CYSAREX.Azure.Redis.Operations
         {
             ConnectionLimitUtils.Check();
             // Same query as the synchronous form; the entries are awaited before conversion.
-            var sortedSetEntry = await redis.GetDatabase().SortedSetRangeByScoreWithScoresAsync(key, min, max, Exclude.None, order.GetRedisOrderOption(), skip, take);
-            return sortedSetEntry.GetValues();
+            var sortedSetEntries = await redis.GetDatabase().SortedSetRangeByScoreWithScoresAsync(key, min, max, Exclude.None, order.GetRedisOrderOption(), skip, take);
+            return sortedSetEntries.GetValues();
         }
 
         /// <summary>

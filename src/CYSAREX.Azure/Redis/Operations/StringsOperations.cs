@@ -148,12 +148,12 @@ namespace CYSAREX.Azure.Redis.Operations
         /// </summary>
         public static bool SetStringCollection<T>(this IConnectionMultiplexer redis, ICollection<KeyValuePair<string, T>> data)
         {
-            return redis.SetStringCollection(CollectionUtils.NormalizeKeyValuerPair(data));
+            return redis.SetStringCollection(CollectionUtils.NormalizeKeyValuePair(data));
         }
 
         public static async Task<bool> SetStringCollectionAsync<T>(this IConnectionMultiplexer redis, ICollection<KeyValuePair<string, T>> data)
         {
-            return await redis.SetStringCollectionAsync(CollectionUtils.NormalizeKeyValuerPair(data));
+            return await redis.SetStringCollectionAsync(CollectionUtils.NormalizeKeyValuePair(data));
         }
 
         public static bool SetStringCollection(this IConnectionMultiplexer redis, ICollection<KeyValuePair<string, string>> data)

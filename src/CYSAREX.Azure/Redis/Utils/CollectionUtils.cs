@@ -83,7 +83,7 @@ namespace CYSAREX.Azure.Redis.Utils
         /// Keys stay raw strings and only values become JSON, giving input for GetKeyValuePairs;
         /// e.g. ("k", 5) becomes ("k", "5").
         /// </summary>
-        internal static ICollection<KeyValuePair<string, string>> NormalizeKeyValuerPair<T>(this ICollection<KeyValuePair<string, T>> values)
+        internal static ICollection<KeyValuePair<string, string>> NormalizeKeyValuePair<T>(this ICollection<KeyValuePair<string, T>> values)
         {
             return values.Select(keyValuePair => new KeyValuePair<string, string>(keyValuePair.Key, SerializeUtils.SerializeObject(keyValuePair.Value))).ToArray();
         }
