@@ -18,7 +18,7 @@ namespace CYSAREX.Azure.Redis
 
         public static void Configure(string redisConnectionString,
             int redisConnectionLimit,
-            int defaultExpireTimeSeconds = ((int)172.8e3), //Two days
+            int defaultExpireTimeSeconds = 172800, //Two days
             Action<string> onTrace = null,
             Action<Exception> onException = null)
         {
