@@ -812,8 +812,7 @@ namespace CYSAREX.Azure.Storage.TableStorage
             {
                 // Starts at the caller's token, with null meaning the first segment, exactly as in
                 // the synchronous version.
-                TableQuerySegment<T> results = await GetTable(tableName, sas).ExecuteQuerySegmentedAsync(query, token);
-                TableQuerySegment<T> result = results;
+                TableQuerySegment<T> result = await GetTable(tableName, sas).ExecuteQuerySegmentedAsync(query, token);
 
                 // As in the synchronous version, this assignment affects only the captured copy;
                 // the tuple is how the next token reaches the caller.
