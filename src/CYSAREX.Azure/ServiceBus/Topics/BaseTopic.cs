@@ -100,12 +100,12 @@ namespace CYSAREX.Azure.ServiceBus.Topics
         {
             CheckConnection();
 
-            BrokeredMessage peek;
+            BrokeredMessage message;
             do
             {
-                peek = await _serviceBusTopicSubscriptionClient.ReceiveAsync(TimeSpan.FromSeconds(5));
-                peek?.Complete();//just to indicate to the queue system that the message was processed
-            } while (peek != null);
+                message = await _serviceBusTopicSubscriptionClient.ReceiveAsync(TimeSpan.FromSeconds(5));
+                message?.Complete();//just to indicate to the queue system that the message was processed
+            } while (message != null);
         }
 
         /// <summary>
