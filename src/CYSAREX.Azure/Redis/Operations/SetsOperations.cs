@@ -567,21 +567,21 @@ namespace CYSAREX.Azure.Redis.Operations
 
         #endregion
 
-        #region RemoveSetItem
+        #region RemoteSetItem
         /// <summary>
         /// Удаляет элемент из множества
         /// </summary>
-        static public bool RemoveSetItem<T>(this IConnectionMultiplexer redis, string key, T value) => redis.RemoveSetItem(key, SerializeUtils.SerializeObject(value));
+        static public bool RemoteSetItem<T>(this IConnectionMultiplexer redis, string key, T value) => redis.RemoteSetItem(key, SerializeUtils.SerializeObject(value));
 
         /// <summary>
         /// Удаляет элемент из множества
         /// </summary>
-        static public async Task<bool> RemoveSetItemAsync<T>(this IConnectionMultiplexer redis, string key, T value) => await redis.RemoveSetItemAsync(key, SerializeUtils.SerializeObject(value));
+        static public async Task<bool> RemoteSetItemAsync<T>(this IConnectionMultiplexer redis, string key, T value) => await redis.RemoteSetItemAsync(key, SerializeUtils.SerializeObject(value));
 
         /// <summary>
         /// Удаляет элемент из множества
         /// </summary>
-        public static bool RemoveSetItem(this IConnectionMultiplexer redis, string key, string value)
+        public static bool RemoteSetItem(this IConnectionMultiplexer redis, string key, string value)
         {
             ConnectionLimitUtils.Check();
             // SREM returns false when the member was absent or the key was missing. Removing the
@@ -592,7 +592,7 @@ namespace CYSAREX.Azure.Redis.Operations
         /// <summary>
         /// Удаляет элемент из множества
         /// </summary>
-        static public async Task<bool> RemoveSetItemAsync(this IConnectionMultiplexer redis, string key, string value)
+        static public async Task<bool> RemoteSetItemAsync(this IConnectionMultiplexer redis, string key, string value)
         {
             ConnectionLimitUtils.Check();
             // The value must match the stored text exactly to be removed, just as in
@@ -601,21 +601,21 @@ namespace CYSAREX.Azure.Redis.Operations
         }
         #endregion
 
-        #region RemoveSetItemCollection
+        #region RemoteSetItemCollection
         /// <summary>
         /// Удаляет элемент(ы) из множества
         /// </summary>
-        static public long RemoveSetItemCollection<T>(this IConnectionMultiplexer redis, string key, ICollection<T> value) => redis.RemoveSetItemCollection(key, SerializeUtils.SerializeCollection(value));
+        static public long RemoteSetItemCollection<T>(this IConnectionMultiplexer redis, string key, ICollection<T> value) => redis.RemoteSetItemCollection(key, SerializeUtils.SerializeCollection(value));
 
         /// <summary>
         /// Удаляет элемент из множества
         /// </summary>
-        static public async Task<long> RemoveSetItemCollectionAsync<T>(this IConnectionMultiplexer redis, string key, ICollection<T> value) => await redis.RemoveSetItemCollectionAsync(key, SerializeUtils.SerializeCollection(value));
+        static public async Task<long> RemoteSetItemCollectionAsync<T>(this IConnectionMultiplexer redis, string key, ICollection<T> value) => await redis.RemoteSetItemCollectionAsync(key, SerializeUtils.SerializeCollection(value));
 
         /// <summary>
         /// Удаляет элемент(ы) из множества
         /// </summary>
-        public static long RemoveSetItemCollection(this IConnectionMultiplexer redis, string key, ICollection<string> value)
+        public static long RemoteSetItemCollection(this IConnectionMultiplexer redis, string key, ICollection<string> value)
         {
             ConnectionLimitUtils.Check();
             // The count covers only members that were actually present. Removing [a, x, a] from
@@ -626,7 +626,7 @@ namespace CYSAREX.Azure.Redis.Operations
         /// <summary>
         /// Удаляет элемент(ы) из множества
         /// </summary>
-        static public async Task<long> RemoveSetItemCollectionAsync(this IConnectionMultiplexer redis, string key, ICollection<string> value)
+        static public async Task<long> RemoteSetItemCollectionAsync(this IConnectionMultiplexer redis, string key, ICollection<string> value)
         {
             ConnectionLimitUtils.Check();
             // All values go in one SREM command, so the count reflects the whole batch at once.

@@ -575,32 +575,32 @@ namespace CYSAREX.Azure.Redis.Operations
         #region Removing Operations
 
         /// <summary>
-        /// Remove a item in a specifical Redis sorted set key
+        /// Remote a item in a specifical Redis sorted set key
         /// </summary>
         /// <param name="redis">Source</param>
         /// <param name="key">The key of the Redis database, namely the key of the Redis sorted set</param>
-        /// <param name="value">Remove which value in the value range.</param>
+        /// <param name="value">Remote which value in the value range.</param>
         /// <returns></returns>
-        public static bool RemoveSortedSetItem<T>(this IConnectionMultiplexer redis, string key, T value)
+        public static bool RemoteSortedSetItem<T>(this IConnectionMultiplexer redis, string key, T value)
         {
             // Removal matches the serialized text exactly, so the value must serialize as it did
             // when it was added.
-            return redis.RemoveSortedSetItem(key, value.SerializeObject());
+            return redis.RemoteSortedSetItem(key, value.SerializeObject());
         }
 
-        public static async Task<bool> RemoveSortedSetItemAsync<T>(this IConnectionMultiplexer redis, string key, T value)
+        public static async Task<bool> RemoteSortedSetItemAsync<T>(this IConnectionMultiplexer redis, string key, T value)
         {
-            return await redis.RemoveSortedSetItemAsync(key, value.SerializeObject());
+            return await redis.RemoteSortedSetItemAsync(key, value.SerializeObject());
         }
 
         /// <summary>
-        /// Remove a item in a specifical Redis sorted set key
+        /// Remote a item in a specifical Redis sorted set key
         /// </summary>
         /// <param name="redis">Source</param>
         /// <param name="key">The key of the Redis database, namely the key of the Redis sorted set</param>
-        /// <param name="value">Remove which value in the value range.</param>
+        /// <param name="value">Remote which value in the value range.</param>
         /// <returns></returns>
-        public static bool RemoveSortedSetItem(this IConnectionMultiplexer redis, string key, string value)
+        public static bool RemoteSortedSetItem(this IConnectionMultiplexer redis, string key, string value)
         {
             ConnectionLimitUtils.Check();
             // True only if the member existed and was removed; a missing member or missing key
@@ -608,39 +608,39 @@ namespace CYSAREX.Azure.Redis.Operations
             return redis.GetDatabase().SortedSetRemove(key, value);
         }
 
-        public static async Task<bool> RemoveSortedSetItemAsync(this IConnectionMultiplexer redis, string key, string value)
+        public static async Task<bool> RemoteSortedSetItemAsync(this IConnectionMultiplexer redis, string key, string value)
         {
             ConnectionLimitUtils.Check();
             return await redis.GetDatabase().SortedSetRemoveAsync(key, value);
         }
 
         /// <summary>
-        /// Remove the items in a specifical Redis sorted set key
+        /// Remote the items in a specifical Redis sorted set key
         /// </summary>
         /// <param name="redis">Source</param>
         /// <param name="key">The key of the Redis database, namely the key of the Redis sorted set</param>
-        /// <param name="value">Remove which value in the value range.</param>
+        /// <param name="value">Remote which value in the value range.</param>
         /// <returns></returns>
-        public static long RemoveSortedSetItemCollection<T>(this IConnectionMultiplexer redis, string key, ICollection<T> value)
+        public static long RemoteSortedSetItemCollection<T>(this IConnectionMultiplexer redis, string key, ICollection<T> value)
         {
             // Serializes every element and removes them all in one command through the string
             // overload.
-            return redis.RemoveSortedSetItemCollection(key, value.SerializeCollection());
+            return redis.RemoteSortedSetItemCollection(key, value.SerializeCollection());
         }
 
-        public static async Task<long> RemoveSortedSetItemCollectionAsync<T>(this IConnectionMultiplexer redis, string key, ICollection<T> value)
+        public static async Task<long> RemoteSortedSetItemCollectionAsync<T>(this IConnectionMultiplexer redis, string key, ICollection<T> value)
         {
-            return await redis.RemoveSortedSetItemCollectionAsync(key, value.SerializeCollection());
+            return await redis.RemoteSortedSetItemCollectionAsync(key, value.SerializeCollection());
         }
 
         /// <summary>
-        /// Remove the items in a specifical Redis sorted set key
+        /// Remote the items in a specifical Redis sorted set key
         /// </summary>
         /// <param name="redis">Source</param>
         /// <param name="key">The key of the Redis database, namely the key of the Redis sorted set</param>
-        /// <param name="value">Remove which value in the value range.</param>
+        /// <param name="value">Remote which value in the value range.</param>
         /// <returns></returns>
-        public static long RemoveSortedSetItemCollection(this IConnectionMultiplexer redis, string key, ICollection<string> value)
+        public static long RemoteSortedSetItemCollection(this IConnectionMultiplexer redis, string key, ICollection<string> value)
         {
             ConnectionLimitUtils.Check();
             // All members go out in one command. The count covers only members that existed, so
@@ -649,7 +649,7 @@ namespace CYSAREX.Azure.Redis.Operations
             return redis.GetDatabase().SortedSetRemove(key, value.GetRedisValues());
         }
 
-        public static async Task<long> RemoveSortedSetItemCollectionAsync(this IConnectionMultiplexer redis, string key, ICollection<string> value)
+        public static async Task<long> RemoteSortedSetItemCollectionAsync(this IConnectionMultiplexer redis, string key, ICollection<string> value)
         {
             ConnectionLimitUtils.Check();
             // Same counting rule as the synchronous form.
@@ -657,7 +657,7 @@ namespace CYSAREX.Azure.Redis.Operations
         }
 
         /// <summary>
-        /// Remove the items in a specifical Redis sorted set key with specifical value range
+        /// Remote the items in a specifical Redis sorted set key with specifical value range
         /// </summary>
         /// <param name="redis">Source</param>
         /// <param name="key">The key of the Redis database, namely the key of the Redis sorted set</param>
@@ -677,7 +677,7 @@ namespace CYSAREX.Azure.Redis.Operations
         }
 
         /// <summary>
-        /// Remove the items in a specifical Redis sorted set key with specifical value range
+        /// Remote the items in a specifical Redis sorted set key with specifical value range
         /// </summary>
         /// <param name="redis">Source</param>
         /// <param name="key">The key of the Redis database, namely the key of the Redis sorted set</param>
@@ -699,7 +699,7 @@ namespace CYSAREX.Azure.Redis.Operations
         }
 
         /// <summary>
-        /// Remove the items in a specifical Redis sorted set key with specifical rank range
+        /// Remote the items in a specifical Redis sorted set key with specifical rank range
         /// </summary>
         /// <param name="redis">Source</param>
         /// <param name="key">The key of the Redis database, namely the key of the Redis sorted set</param>
@@ -722,7 +722,7 @@ namespace CYSAREX.Azure.Redis.Operations
         }
 
         /// <summary>
-        /// Remove the items in a specifical Redis sorted set key
+        /// Remote the items in a specifical Redis sorted set key
         /// </summary>
         /// <param name="redis">Source</param>
         /// <param name="key">The key of the Redis database, namely the key of the Redis sorted set</param>
