@@ -1,6 +1,6 @@
 #!/usr/bin/env python3
 """A stand-in for the TsCloud v1 HTTP API, used here so that the connector's cloud client
-(003 v1Client, 021 TsCloudClientWrapper) can log in, list races, connect, and receive the
+(TsCloudClient.v1 v1Client, TsCloudClientWrapper) can log in, list races, connect, and receive the
 status and tag reads of cloud devices, ask for a rewind and a sync, on this machine.
 
     python3 stubs/cloud/cloud.py [--port 8090] [--environment test]
@@ -18,7 +18,7 @@ It listens on 127.0.0.1 (default port 8090) and serves the paths the client call
                                  ToFilter (a time without offset is local time) into Azure Table
                                  storage (Azurite on 127.0.0.1:10002, table <environment>0TsRaces,
                                  --environment being the connector's telrinex.environment, the
-                                 columns 030 RaceTagReadsProvider reads) and answers the table
+                                 columns RaceTagReadsProvider reads) and answers the table
                                  endpoint, a query for those rows and a read SAS for the table.
   POST api/v1/SyncRequest        sets the device's LastSyncResolved to now.
 The token goes in "Authorization: Bearer <token>"; without a known one the answer is 401.

@@ -1,6 +1,6 @@
 /*
  * A stand-in for Windows' rpcrt4.dll, used here so that Cronometrar's sequential GUID P/Invoke
- * (011 CronometrarChipsTimeWrapper, UuidCreateSequential) runs under Mono. It holds only that
+ * (CronometrarChipsTimeWrapper, UuidCreateSequential) runs under Mono. It holds only that
  * function: a time-based (version 1) GUID whose timestamp, 100 ns since 1582-10-15, grows by at
  * least one on every call, with a clock sequence and node (multicast bit set, as for a host
  * without a network card address) drawn at random once per process. Returns 0 (RPC_S_OK).

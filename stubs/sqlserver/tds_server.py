@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-"""A stand-in for SQL Server, used here by the Racetec and Cronometrar exporters (folders 001, 011, 016).
+"""A stand-in for SQL Server, used here by the Racetec and Cronometrar exporters through SqlDatabaseConnector.
 
 A TDS 7.4 listener on 127.0.0.1 that runs the SQL batches it is sent on SQLite. Each database named at
 login (Database/Initial Catalog of the connection string) is the file <data>/<name>.sqlite; the files are
